@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class MoveObjectSystem : MonoBehaviour {
+	
+	public Transform[] PointsDst;
+	public bool RandomMove;
+	public float Speed = 1f;
+	public float RotateSpeed = 1f;
+	
+	private int CurrentPointIndex = 0;
+	
+	private Vector3 DstDirection;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		DstDirection = new Vector3(PointsDst[CurrentPointIndex].position.x, PointsDst[CurrentPointIndex].position.y, PointsDst[CurrentPointIndex].position.z);
+		
+		Vector3 pointPosition = PointsDst[CurrentPointIndex].position;
+		
+		Quaternion rotation = Quaternion.LookRotation(PointsDst[CurrentPointIndex].position - transform.position, Vector3.up);
+		transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * RotateSpeed);
+		
+		transform.Translate(Vector3.forward * (Time.deltaTime * Speed));
+		
+		if (Vector3.Distance(DstDirection, transform.position) < 0.5f)
+		{	
+			if (!RandomMove)
+			{
+				if (CurrentPointIndex < PointsDst.Length)
+				{
+					CurrentPointIndex++;	
+				}	
+				
+				if (CurrentPointIndex == PointsDst.Length)
+				{
+					CurrentPointIndex = 0;
+				}
+			}
+			else
+			{
+				int randomIndex = Random.Range(0, (PointsDst.Length - 1));
+				
+				if (randomIndex == CurrentPointIndex)
+				{
+					CurrentPointIndex++;	
+				}
+				else
+				{
+					CurrentPointIndex = randomIndex;	
+				}
+			}
+			
+			audio.Play();
+		}
+		
+	}
+}
