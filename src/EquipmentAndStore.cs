@@ -480,6 +480,7 @@ public class EquipmentAndStore : MonoBehaviour {
 
    	public void ShowAdsPelnyEkran()
 	{
+		AdmobAd.Instance().LoadInterstitialAd();
 	}
 
     public void NoAdsDebugBtn()
