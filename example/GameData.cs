@@ -70,7 +70,8 @@ public static class GameData
 				Id = id, name_en = "Float " + id, name_pl = "Splawik " + id, PriceSilver = floats[id, 0], PriceGold = floats[id, 1],
 				LevelReg = floats[id, 2], Model = Model("Float_" + id, prefabs), Icon = Build.Sprite("Float_" + id) };
 
-		// Baits 0-2 hang under a float; 3 and 4 are spinning lures with their own model.
+		// Baits 0-2 hang under a float; 3 and 4 are spinning lures with their own model, heavy enough to
+		// sink (Weight is how fast a lure goes down, as MainGameScript reads it).
 		int[][] lureFish = { new[] { 1, 3, 4, 5, 7 }, new[] { 1, 4, 5, 7 }, new[] { 3, 4, 7 }, new[] { 0, 1, 2 }, new[] { 0, 2, 6 } };
 		int[,] lures = { { 0, 0, 0, -1 }, { 50, 1, 0, 20 }, { 150, 3, 2, 20 }, { 25, 1, 0, 3 }, { 80, 2, 1, 3 } };
 		store.GameLures = new Store.LuresBalts[5];
@@ -79,7 +80,7 @@ public static class GameData
 			bool spinning = id >= 3;
 			store.GameLures[id] = new Store.LuresBalts {
 				Id = id, name_en = LureNames[id], name_pl = LureNames[id], PriceSilver = lures[id, 0], PriceGold = lures[id, 1],
-				LevelReg = lures[id, 2], quantity = lures[id, 3], Weight = Tenths[id + 1] / 20, FishesID = lureFish[id],
+				LevelReg = lures[id, 2], quantity = lures[id, 3], Weight = spinning ? 2f : Tenths[id + 1] / 20, FishesID = lureFish[id],
 				fish_weight_percent = Tenths[id], Skutecznosc = 1 + id,
 				type = spinning ? Store.LuresBalts.Type.spinn_type : Store.LuresBalts.Type.float_type,
 				Model = spinning ? Model("Lure_" + id, prefabs) : null, Icon = Build.Sprite("Lure_" + id),
@@ -111,7 +112,7 @@ public static class GameData
 		return go;
 	}
 
-	// A rod: its first guide and two bones that bend.
+	// A rod: its first guide, two bones that bend and its reel.
 	static GameObject RodModel(int id, GameObject prefabs)
 	{
 		GameObject go = Model("Rod_" + id, prefabs);
@@ -120,6 +121,8 @@ public static class GameData
 		rod.PrzelotkaFirst = Build.Obj("PrzelotkaFirst", rod.Bones[1].gameObject).transform;
 		rod.PrzelotkaFirst.localPosition = new Vector3(0, 2.5f, 0);
 		rod.bowing_factor = 0.2f;
+		GameObject reel = Build.Obj("Kolowrotek", go);
+		reel.AddComponent<Kolowrotek>().Anim = reel.AddComponent<Animator>();
 		return go;
 	}
 

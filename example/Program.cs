@@ -9,7 +9,7 @@
 //    stand-in (Build.ServerBase). GameData.AddStore(go, prefabs) adds the shared Store.
 //  - Program.RegisterScenes(serverBase) registers every scene; the tests call it too.
 //
-// Usage: Host --server http://127.0.0.1:<port> --prefs <file> [--resources <dir>] < input.txt
+// Usage: Host --server http://127.0.0.1:<port> --prefs <file> [--resources <dir>] [--seed n] < input.txt
 // Input lines: call [Name/]Type.Method [arg] | click [Parent/]Name [n] | set Name value
 //              stick x y | tap x y | wait seconds | # comment. End of input quits.
 using System;
@@ -46,6 +46,7 @@ public static partial class Program
 			if (args[i] == "--server") server = args[i + 1].TrimEnd('/');
 			else if (args[i] == "--prefs") prefs = args[i + 1];
 			else if (args[i] == "--resources") resources = args[i + 1];
+			else if (args[i] == "--seed") Player.Seed(int.Parse(args[i + 1]));
 			else { Console.Error.WriteLine("unknown option " + args[i]); return 2; }
 		}
 		Player.ResourcesFolder = resources ?? Path.Combine(Build.RepoRoot(), "example", "Resources");
@@ -153,7 +154,7 @@ public static partial class Program
 	static void Settle(float seconds)
 	{
 		if (seconds > 0) Player.RunSeconds(seconds);
-		Player.RunUntil(() => !PlayerExtra.AnyWWWPending, 10);
+		Player.RunUntil(() => !Player.WebRequestPending, 10);
 		Report();
 	}
 

@@ -103,6 +103,7 @@ public class MultiplayerScript : MonoBehaviour {
 		humanClient.CountryCode = JsonToString(obj.data.GetField("country").ToString(), "\"");
 		humanClient.cloth_id = JsonToInt(obj.data.GetField("cloth_id").ToString(), "\"");
 		humanClient.client_human_type = human_type;
+		humanClient.CurrentPosition = JsonToVecter3(JsonToString(obj.data.GetField("position").ToString(), "\""));
 	}
 	
 	private void onUserRodChange(SocketIOEvent obj)

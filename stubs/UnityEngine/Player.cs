@@ -18,6 +18,7 @@ namespace UnityEngine
         public static bool Paced;
         public static bool QuitRequested { get; internal set; }
         public static int LoadedLevel => Application.loadedLevel;
+        public static bool WebRequestPending => WWW.AnyPending;
         public static event Action<string> Logged;
 
         public static string PlayerPrefsFile { get => prefsFile; set { prefsFile = value; PlayerPrefs.Load(value); } }
