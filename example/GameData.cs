@@ -33,7 +33,7 @@ public static class GameData
 			model.AddComponent<Fish>();
 			store.GameFish[id] = new Store.FishesData {
 				Id = id, name_en = FishNames[id], name_pl = FishNames[id], Weights = FishWeights[id],
-				Scales = new Vector2(0.1f, 0.4f), CastTime = new Vector2(1.5f, 3f), Model = model,
+				Scales = new Vector2(0.1f, 0.4f), CastTime = new Vector2(1.5f, 3f), Model = model, exp_factor = 1f,
 				Image = Build.Sprite("Fish_" + id), LanguageKey = "FISH_" + id };
 		}
 

@@ -1137,7 +1137,7 @@ public class MainGameScript : MonoBehaviour {
 			FindObjectOfType<Human>().CastFish.FishID = CastFish_id;
 			FindObjectOfType<Human>().CastFish.fish_weight = UnityEngine.Random.Range(weight_random.x,weight_random.y);
 			FindObjectOfType<Human>().CastFish.FishObject = (GameObject)Instantiate(FindObjectOfType<Store>().GetFishData(CastFish_id).Model,Line_notePoint.transform.position,Line_notePoint.transform.rotation);
-			FindObjectOfType<Human>().CastFish.exp = 1 + (int)(FindObjectOfType<Human>().CastFish.fish_weight * 2) + (int)(FindObjectOfType<Human>().CastFish.fish_weight * 2 * FindObjectOfType<Store>().GetFishData(CastFish_id).coins_factor);
+			FindObjectOfType<Human>().CastFish.exp = 1 + (int)(FindObjectOfType<Human>().CastFish.fish_weight * 2) + (int)(FindObjectOfType<Human>().CastFish.fish_weight * 2 * FindObjectOfType<Store>().GetFishData(CastFish_id).exp_factor);
 			if(FindObjectOfType<Human>().CastFish.fish_weight > 0.5f){
 				FindObjectOfType<Human>().CastFish.coins = 1 + (int)FindObjectOfType<Human>().CastFish.fish_weight * 2;
 				FindObjectOfType<Human>().CastFish.coins = FindObjectOfType<Human>().CastFish.coins +  (int)((float)FindObjectOfType<Human>().CastFish.coins * FindObjectOfType<Store>().GetFishData(CastFish_id).coins_factor);

@@ -244,7 +244,7 @@ public class FishingJobTests : FishingTest
 		Assert.True(Shown("FishPanel"));
 		Assert.Equal(Lang("FISH_5"), Text("FishName"));
 		Assert.Equal(Lang("WEIGHT") + " " + fish.fish_weight.ToString("F2") + " kg", Text("FishWeight"));
-		Assert.Equal(1 + (int)(fish.fish_weight * 2) + (int)(fish.fish_weight * 0.2f), fish.exp);
+		Assert.Equal(1 + (int)(fish.fish_weight * 2) + (int)(fish.fish_weight * 2 * 1f), fish.exp); // the fish's exp_factor is 1
 		Assert.Equal("+" + fish.exp + " " + Lang("EXP_GAINED"), Text("ExpGained"));
 		Assert.True(fish.fish_weight > 0.5f);
 		Assert.Equal("+" + fish.coins, Text("CoinsGained"));
