@@ -13,6 +13,14 @@ public static class Build
 	// http://127.0.0.1:<port> of the server stand-in; set by Program (or the tests) before a scene loads.
 	public static string ServerBase = "http://127.0.0.1:8080";
 
+	// The scene's Analitics object with its GoogleAnalyticsV3.
+	public static void Analytics(string sceneName)
+	{
+		var analytics = new GameObject("Analitics");
+		analytics.AddComponent<Analitics>().googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
+		analytics.GetComponent<Analitics>().SceneName = sceneName;
+	}
+
 	// Registers a scene builder; after the build every script url field points at the server stand-in.
 	public static void Scene(int buildIndex, Action build)
 	{

@@ -64,10 +64,7 @@ public sealed partial class FishingScene
 		main = game.AddComponent<MainGameScript>();
 		choose = game.AddComponent<ChoosePanelControl>();
 
-		GameObject analytics = Build.Obj("Analitics");
-		Analitics a = analytics.AddComponent<Analitics>();
-		a.googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
-		a.SceneName = location == 11 ? "Tournament" : "Location " + location;
+		Build.Analytics(location == 11 ? "Tournament" : "Location " + location);
 		GameObject events = Build.Obj("EventSystem");
 		events.AddComponent<EventSystem>();
 		events.AddComponent<PhysicalDragThreshold>();

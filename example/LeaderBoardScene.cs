@@ -9,9 +9,7 @@ public static class LeaderBoardScene
 	{
 		GameObject prefabs = Build.Prefabs();
 		GameObject canvas = Build.UI("Canvas");
-		var analytics = new GameObject("Analitics");
-		analytics.AddComponent<Analitics>().googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
-		analytics.GetComponent<Analitics>().SceneName = "LeaderBoard Scene";
+		Build.Analytics("LeaderBoard Scene");
 
 		var board = new GameObject("LeaderBoardManager").AddComponent<LeaderBoardManager>();
 		board.LeaderBoardContainer = Build.UI("LeaderBoardContainer", canvas);

@@ -16,9 +16,7 @@ public static class MenuScene
 		GameObject prefabs = Build.Prefabs();
 		Store store = GameData.AddStore(new GameObject("Store"), prefabs);
 		GameObject canvas = Build.UI("Canvas");
-		var analytics = new GameObject("Analitics");
-		analytics.AddComponent<Analitics>().googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
-		analytics.GetComponent<Analitics>().SceneName = "Menu Scene";
+		Build.Analytics("Menu Scene");
 		Build.Sound("CashOutSound");
 		new GameObject("EventSystem").AddComponent<EventSystem>();
 		new GameObject("PhysicalDragThreshold").AddComponent<PhysicalDragThreshold>();

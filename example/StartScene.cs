@@ -15,9 +15,7 @@ public static class StartScene
 		Store store = GameData.AddStore(new GameObject("Store"), prefabs);
 		GameObject canvas = Build.UI("Canvas");
 
-		var analytics = new GameObject("Analitics");
-		analytics.AddComponent<Analitics>().googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
-		analytics.GetComponent<Analitics>().SceneName = "Start Scene";
+		Build.Analytics("Start Scene");
 		new GameObject("AdmobAdListener").AddComponent<AdmobAdListener>();
 		new GameObject("Title").AddComponent<Title>();
 
