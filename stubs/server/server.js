@@ -128,7 +128,15 @@ function placeOf(t, userId) {
 	return standings(t).findIndex(e => e.userId === userId) + 1; // 0 = no place
 }
 function top3(t) {
-	return [0, 1, 2].map(i => standings(t)[i] || null);
+	const sorted = standings(t);
+	return [0, 1, 2].map(i => sorted[i] || null);
+}
+// The tournament a STATS or DONE query names, its top 3, the player's place and entry; null when unknown.
+function standing(f) {
+	currentTournament();
+	const t = tournaments.get(parseInt(f.TOURNAMENT_ID, 10));
+	if (!t) return null;
+	return { t, top: top3(t), place: placeOf(t, f.USER_ID), own: t.entries.get(f.USER_ID) };
 }
 
 const tournament = {
@@ -169,12 +177,9 @@ const tournament = {
 	},
 	// participants*silver*gold*name1*value1*name2*value2*name3*value3*own place*own value*flag1*flag2*flag3*END*NOW
 	GET_CURRENT_TOURNAMENT_STATS(f) {
-		currentTournament();
-		const t = tournaments.get(parseInt(f.TOURNAMENT_ID, 10));
-		if (!t) return new Array(16).fill('').join('*');
-		const top = top3(t);
-		const place = placeOf(t, f.USER_ID);
-		const own = t.entries.get(f.USER_ID);
+		const s = standing(f);
+		if (!s) return new Array(16).fill('').join('*');
+		const { t, top, place, own } = s;
 		const fields = [t.entries.size, t.silver, t.gold];
 		top.forEach(e => fields.push(e ? players.get(e.userId).name : '', e ? valueText(t, e.value) : ''));
 		fields.push(place || '', place ? valueText(t, own.value) : '');
@@ -184,12 +189,9 @@ const tournament = {
 	},
 	// silver*gold*name1*value1*fish1*name2*value2*fish2*name3*value3*fish3*own place*own value*own fish*flag1*flag2*flag3
 	GET_CURRENT_TOURNAMENT_DONE(f) {
-		currentTournament();
-		const t = tournaments.get(parseInt(f.TOURNAMENT_ID, 10));
-		if (!t) return new Array(17).fill('').join('*');
-		const top = top3(t);
-		const place = placeOf(t, f.USER_ID);
-		const own = t.entries.get(f.USER_ID);
+		const s = standing(f);
+		if (!s) return new Array(17).fill('').join('*');
+		const { t, top, place, own } = s;
 		const fields = [t.silver, t.gold];
 		top.forEach(e => fields.push(e ? players.get(e.userId).name : '', e ? valueText(t, e.value) : '', e ? e.fish : ''));
 		fields.push(place || '', place ? valueText(t, own.value) : '0', place ? own.fish : 0);
