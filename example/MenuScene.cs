@@ -217,9 +217,9 @@ public static class MenuScene
 		Build.Button("LicenceGoldBtn", loc.UnlockPanel, () => loc.BuyLicence("GOLD"), "BUY");
 	}
 
-	static void Tournament(GameObject view, GameObject canvas, GameObject coins)
+	// The panel sits on the tab's container, so that the tab brings it back after the coins panel.
+	static void Tournament(GameObject go, GameObject canvas, GameObject coins)
 	{
-		GameObject go = Build.UI("TournamentPanel", view);
 		var t = go.AddComponent<TournamentPanel>();
 		t.TaskText = Build.Text("TaskText", go);
 		t.TimerText = Build.Text("TimerText", go);

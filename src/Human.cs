@@ -201,7 +201,7 @@ public class Human : MonoBehaviour
                 linepoint_ref.transform.LookAt(TrowDestinationpoint);
                 // The lure flies at a speed proportional to the cast distance, 2.2 times the
                 // distance per second. Near and far casts therefore take roughly the same time.
-                linepoint_ref.transform.Translate(Vector3.forward * ((2.2f * Time.deltaTime) * TrowDistance));
+                linepoint_ref.transform.position = Vector3.MoveTowards(linepoint_ref.transform.position, TrowDestinationpoint.position, (2.2f * Time.deltaTime) * TrowDistance);
                 isTrowingFly = true;
             }
             

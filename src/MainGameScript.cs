@@ -572,6 +572,7 @@ public class MainGameScript : MonoBehaviour {
 				PlayerCurrentLure.type = PlayerLures[i].type;
 				PlayerCurrentLure.quantity =  PlayerLures[i].quantity;
 				PlayerCurrentLure.fish_weight_percent = PlayerLures[i].fish_weight_percent;
+				PlayerCurrentLure.Skutecznosc = PlayerLures[i].Skutecznosc;
 				PlayerCurrentLure.Icon = PlayerLures[i].Icon;
 				PlayerCurrentLure.Texture_balt = PlayerLures[i].Texture_balt;
 				GetComponent<ChoosePanelControl>().CurrentLure_BTN.GetComponent<chooseItemBtn>().Icon.sprite = PlayerCurrentLure.Icon;

@@ -21,7 +21,7 @@ public class FishingJobTests : FishingTest
 		PlayerPrefs.SetString("GFX_LEVEL", "HIGH");
 		PlayerPrefs.SetString("RODS", "0*-1;2*-1");
 		PlayerPrefs.SetString("LINES", "0*80");
-		GoFishing(3);
+		StartFishing(3);
 
 		Store store = The<Store>();
 		Assert.False(Obj("Alex").activeSelf);
@@ -49,7 +49,7 @@ public class FishingJobTests : FishingTest
 	{
 		PlayerPrefs.SetString("RODS", "0*-1;2*-1");
 		PlayerPrefs.SetString("LURES", "0*-1;3*3");
-		GoFishing();
+		StartFishing();
 		Click("RodButton");
 		Player.Frames(20);
 		Assert.True(Game.GetComponent<ChoosePanelControl>().isPanelShow);
@@ -69,6 +69,7 @@ public class FishingJobTests : FishingTest
 		Click("LureItem", 2);
 		Player.Frame();
 		Assert.Equal(3, Game.PlayerCurrentLure.Id);
+		Assert.Equal(4, Game.PlayerCurrentLure.Skutecznosc);
 		Assert.Equal("3", Get<chooseItemBtn>("LureButton").TextCount.text);
 		Assert.False(Shown("FloatButton") || Shown("HookButton") || Shown("LurePrzypon"));
 		Assert.NotNull(GameObject.Find("Lure_3(Clone)"));
@@ -97,7 +98,7 @@ public class FishingJobTests : FishingTest
 	[Fact]
 	public void Job25_StickWalksTheAnglerTheCameraFollowsAndSwitchesToFirstPerson()
 	{
-		GoFishing();
+		StartFishing();
 		Vector3 start = Angler.transform.position, camera = Camera.main.transform.position;
 		Stick(0, 0.5f);
 		Player.Frames(15);
@@ -130,7 +131,7 @@ public class FishingJobTests : FishingTest
 	{
 		PlayerPrefs.SetString("RODS", "0*-1;3*-1");
 		PlayerPrefs.SetString("LINES", "0*100");
-		GoFishing();
+		StartFishing();
 		Transform target = GameObject.Find("DestPointTrow").transform;
 		// Rod 0 reaches 30 m: a tap farther away leaves the target where it was.
 		Tap(new Vector3(0, 0, 40));
@@ -167,7 +168,7 @@ public class FishingJobTests : FishingTest
 	[Fact]
 	public void Job27_ReelingBringsTheLureBackShowingDistanceAndTurningTheReel()
 	{
-		GoFishing();
+		StartFishing();
 		Cast(new Vector3(0, 0, 14));
 		Player.Frames(2);
 		Assert.True(Shown("RollerButton"));
@@ -194,7 +195,7 @@ public class FishingJobTests : FishingTest
 	[Fact]
 	public void Job28_FloatDipsOnABiteAndAHardPushHooksAFishSizedByLakeAndHook()
 	{
-		GoFishing(2, RoachSeed);
+		StartFishing(2, RoachSeed);
 		Cast(new Vector3(0, 0, 12));
 		Assert.True(Until(() => Game.IsBranie, 30));
 		Player.Frame();
@@ -214,7 +215,7 @@ public class FishingJobTests : FishingTest
 	{
 		PlayerPrefs.SetString("HOOKS", "0*3");
 		PlayerPrefs.SetString("LINES", "0*100");
-		GoFishing(3, BreamSeed);
+		StartFishing(3, BreamSeed);
 		Cast(new Vector3(0, 0, 12));
 		Assert.True(Strike());
 		Game.RollingButton(true);
@@ -236,7 +237,7 @@ public class FishingJobTests : FishingTest
 	[Fact]
 	public void Job30_LandedFishShowsNameWeightExperienceAndCoins()
 	{
-		GoFishing(2, RoachSeed);
+		StartFishing(2, RoachSeed);
 		Cast(new Vector3(0, 0, 12));
 		Assert.True(Strike());
 		Assert.True(Reel());
@@ -259,7 +260,7 @@ public class FishingJobTests : FishingTest
 		Program.RegisterScenes(server);
 		PlayerPrefs.SetInt("USER_ID", int.Parse(Post(server, "LeaderBoard", ("QUERY", "REGISTER")).Split('*')[0]));
 		PlayerPrefs.SetInt("EXP", 99);
-		GoFishing(2, RoachSeed);
+		StartFishing(2, RoachSeed);
 		Cast(new Vector3(0, 0, 12));
 		Assert.True(Strike());
 		Assert.True(Reel());
@@ -289,7 +290,7 @@ public class FishingJobTests : FishingTest
 	public void Job32_ReleaseGivesExperienceOnly()
 	{
 		PlayerPrefs.SetInt("EXP", 10);
-		GoFishing(2, RoachSeed);
+		StartFishing(2, RoachSeed);
 		Cast(new Vector3(0, 0, 12));
 		Assert.True(Strike());
 		Assert.True(Reel());
@@ -309,7 +310,7 @@ public class FishingJobTests : FishingTest
 	public void Job33_TheOwnedBoatTakesTheAnglerOutRowingAndStopsToFish()
 	{
 		PlayerPrefs.SetString("OTHERS", "0*-1;3*1");
-		GoFishing();
+		StartFishing();
 		Click("PlaceButton");
 		Player.Frames(20);
 		Assert.Equal(4, Count("PlaceItem"));
@@ -348,7 +349,7 @@ public class FishingJobTests : FishingTest
 	public void Job34_AFishZoneAddsItsSpeciesWhileTheLureIsInside()
 	{
 		PlayerPrefs.SetString("RODS", "0*-1;2*-1");
-		GoFishing(2, CarpSeed);
+		StartFishing(2, CarpSeed);
 		Game.ChooseRod(2);
 		Game.ChoosePlace(1);
 		Player.RunSeconds(3);
@@ -370,7 +371,7 @@ public class FishingJobTests : FishingTest
 	public void Job35_ANewPlayerIsTaughtSixLessonsEachAdvancedByDoingIt()
 	{
 		PlayerPrefs.SetInt("EXP", 49);
-		GoFishing(2, RoachSeed, 0);
+		StartFishing(2, RoachSeed, 0);
 		TutorialScript tutorial = The<TutorialScript>();
 		Assert.True(Shown("LessonContainer"));
 		Assert.Equal(Lang("FISHING_LESSON") + " 1 / 6", Text("LessonNumber"));
@@ -408,7 +409,7 @@ public class FishingJobTests : FishingTest
 	[Fact]
 	public void Job36_SharingAFishNeedsASignInWhichIsRefused()
 	{
-		GoFishing(2, RoachSeed);
+		StartFishing(2, RoachSeed);
 		Cast(new Vector3(0, 0, 12));
 		Assert.True(Strike());
 		Assert.True(Reel());
@@ -419,7 +420,7 @@ public class FishingJobTests : FishingTest
 	[Fact]
 	public void Job37_EndFishingReturnsToTheMenu()
 	{
-		GoFishing(3);
+		StartFishing(3);
 		Click("EndFishingButton");
 		Player.Frame();
 		Assert.Equal(1, Player.LoadedLevel);
@@ -428,7 +429,7 @@ public class FishingJobTests : FishingTest
 	[Fact]
 	public void Job38_LineFloatSplashReelAndRodFollowTheTackle()
 	{
-		GoFishing(2, RoachSeed);
+		StartFishing(2, RoachSeed);
 		LineRenderer line = Angler.GetComponentInChildren<LineRod>().Line;
 		Transform tip = Game.CurrentRod.Model.GetComponent<Rod>().PrzelotkaFirst;
 		Assert.InRange(tip.position.y - LureEnd.y, 1.2f, 1.5f);
@@ -463,7 +464,7 @@ public class FishingJobTests : FishingTest
 	[Fact]
 	public void Job39_SceneryMovesBouncesHidesOutOfSightAndDragThresholdFollowsDpi()
 	{
-		GoFishing();
+		StartFishing();
 		Transform duck = GameObject.Find("Duck").transform;
 		Player.RunSeconds(3);
 		Assert.True(Vector3.Distance(duck.position, new Vector3(10, 0, 20)) > 4);

@@ -77,7 +77,7 @@ public class FishingOnlineTests : FishingTest
 		Online("Anna");
 		PlayerPrefs.SetString("HUMAN", "MARIETTA");
 		PlayerPrefs.SetString("OTHERS", "0*-1;1*1");
-		GoFishing();
+		StartFishing();
 		Store store = The<Store>();
 		using (Peer peer = Join())
 		{
@@ -133,7 +133,7 @@ public class FishingOnlineTests : FishingTest
 	public void Job41_ChatSendsTheTypedLineAndShowsArrivalsFadingAndInTheFullChat()
 	{
 		Online("Anna");
-		GoFishing();
+		StartFishing();
 		using Peer peer = Join();
 		Other();
 		Click("ChatButton");
@@ -160,7 +160,7 @@ public class FishingOnlineTests : FishingTest
 	public void Job42_AKeptFishOfHalfAKiloIsAnnouncedToTheOthers()
 	{
 		Online("Anna");
-		GoFishing(2, RoachSeed);
+		StartFishing(2, RoachSeed);
 		using (Peer peer = Join())
 		{
 			Cast(new Vector3(0, 0, 12));

@@ -39,7 +39,7 @@ public class FishingRulesTests : FishingTest
 	public void EachFloatBiteUsesOneBaitAndTheLastLeavesTheListForBait0()
 	{
 		PlayerPrefs.SetString("LURES", "0*-1;1*1");
-		GoFishing(2, BaitSeed);
+		StartFishing(2, BaitSeed);
 		Game.ChooseLure(1);
 		Cast(new Vector3(0, 0, 12));
 		Assert.True(Strike());
@@ -61,7 +61,7 @@ public class FishingRulesTests : FishingTest
 	{
 		PlayerPrefs.SetString("LURES", "0*-1;3*1");
 		PlayerPrefs.SetString("LINES", "0*-1;1*2");
-		GoFishing(3, ZanderSeed);
+		StartFishing(3, ZanderSeed);
 		Game.ChooseLure(3);
 		Game.ChooseLine(1);
 		Cast(new Vector3(0, 0, 14));
@@ -90,9 +90,20 @@ public class FishingRulesTests : FishingTest
 	}
 
 	[Fact]
+	public void AFarCastWithinTheRodsRangeLandsOnTheTarget()
+	{
+		PlayerPrefs.SetString("RODS", "0*-1;2*-1");
+		StartFishing();
+		Game.ChooseRod(2);
+		Cast(new Vector3(0, 0, 41));
+		Assert.True(Angler.isTrowed);
+		Assert.True(Vector3.Distance(GameObject.Find("DestPointTrow").transform.position, LureEnd) < 0.01f);
+	}
+
+	[Fact]
 	public void RecordsKeepEachSpeciesHeaviestAndTheGameRecordIsPaidOnce()
 	{
-		GoFishing();
+		StartFishing();
 		Keep(1, 0.8f);
 		Assert.Equal("1*0.8", PlayerPrefs.GetString("RECORDS"));
 		Keep(1, 0.5f);
@@ -119,7 +130,7 @@ public class FishingRulesTests : FishingTest
 		string server = StartServer("");
 		Program.RegisterScenes(server);
 		PlayerPrefs.SetInt("USER_ID", int.Parse(Post(server, "LeaderBoard", ("QUERY", "REGISTER")).Split('*')[0]));
-		GoFishing();
+		StartFishing();
 		Keep(7, 0.9f);
 		Assert.True(Until(() => Shown("FishRecordInfoPanel"), 10));
 		Assert.Equal(25, PlayerPrefs.GetInt("SILVER_COINS"));
@@ -135,7 +146,7 @@ public class FishingRulesTests : FishingTest
 	public void ReelingInBurstsLetsTheTensionFallSoAFishTooHeavyForSteadyReelingIsLanded()
 	{
 		PlayerPrefs.SetString("LINES", "0*100");
-		GoFishing(3, BreamSeed);
+		StartFishing(3, BreamSeed);
 		Cast(new Vector3(0, 0, 12));
 		Assert.True(Strike());
 		Assert.True(Angler.CastFish.fish_weight > 2f);
@@ -158,7 +169,7 @@ public class FishingRulesTests : FishingTest
 	[Fact]
 	public void ABiteNotStruckInTimeIsLost()
 	{
-		GoFishing(2, RoachSeed);
+		StartFishing(2, RoachSeed);
 		Cast(new Vector3(0, 0, 12));
 		Assert.True(Until(() => Game.IsBranie, 30));
 		Assert.True(Within(3.1f, () => !Game.IsBranie));
@@ -175,7 +186,7 @@ public class FishingRulesTests : FishingTest
 	public void AdsComeAfterFiveKeptOrSixReleasedFishUnlessRemoved()
 	{
 		PlayerPrefs.SetString("COUNTRY", "PL");
-		GoFishing();
+		StartFishing();
 		for (int i = 0; i < 4; i++) Keep(1, 0.2f);
 		Assert.False(Shown("AdPanel"));
 		Keep(1, 0.2f);
@@ -200,7 +211,7 @@ public class FishingRulesTests : FishingTest
 		PlayerPrefs.SetInt("USER_ID", int.Parse(me[0]));
 		PlayerPrefs.SetString("USER_NAME", me[1]);
 		Post(server, "Tournament", ("QUERY", "JOIN_TOURNAMENT"), ("USER_ID", me[0]), ("FEE_TYPE", fee), ("FEE_VALUE", "0"));
-		GoFishing(11);
+		StartFishing(11);
 		return me[1];
 	}
 

@@ -21,7 +21,7 @@ public abstract class FishingTest : GameTest
 	protected static void Stick(float x, float y) => VCtrlsManager.Stick["Joystick"].Feed(new Vector2(x, y));
 
 	// The way a player gets there: the start scene first (it brings the LanguageManager), then the lake.
-	protected static void GoFishing(int location = 2, int seed = RoachSeed, int level = 1)
+	protected static void StartFishing(int location = 2, int seed = RoachSeed, int level = 1)
 	{
 		if (!PlayerPrefs.HasKey("HUMAN")) PlayerPrefs.SetString("HUMAN", "ALEX");
 		if (!PlayerPrefs.HasKey("LEVEL")) PlayerPrefs.SetInt("LEVEL", level);

@@ -190,9 +190,11 @@ public class MenuSceneTests : GameTest
 		Assert.False(Obj("JoinFreeBtn").activeSelf);
 		Click("JoinSilverBtn");
 		Assert.True(Obj("PanelCoins").activeSelf);
-		Assert.False(Obj("TournamentPanel").activeSelf);
+		Assert.False(Obj("TournamentsViewContainer").activeSelf);
 
-		Get<TournamentPanel>("TournamentPanel").gameObject.SetActive(true);
+		Click("CloseCoinsBtn");
+		Click("LocationBtn");
+		Click("TournamentsBtn");
 		Assert.True(Until(() => Obj("PanelJoin").activeSelf));
 		Click("JoinGoldBtn");
 		Assert.True(Until(() => PlayerPrefs.GetInt("GOLD_COINS") == 2));
