@@ -249,9 +249,9 @@ public class FishingRulesTests : FishingTest
 	[Fact]
 	public void WithoutAPlaceTheResultsShowYoursAndOkReturnsToTheMenu()
 	{
-		Tournament(StartServer("--tournament-seconds 2"));
+		Tournament(StartServer("--tournament-seconds 4"));
 		Player.Paced = true;
-		Assert.True(Until(() => Shown("TournamentDone") && Shown("YouPlace"), 5));
+		Assert.True(Until(() => Shown("TournamentDone") && Shown("YouPlace"), 8));
 		Player.Paced = false;
 		Player.Frames(2);
 		Assert.Equal(PlayerPrefs.GetString("USER_NAME"), Text("YouPlaceName"));
