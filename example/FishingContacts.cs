@@ -72,8 +72,9 @@ public class FishingContacts : MonoBehaviour
 		if (view == null) return;
 		foreach (VisableObject item in FindObjectsOfType<VisableObject>())
 		{
+			// As in Unity, an object whose renderer is switched off is never seen.
 			Vector3 p = view.WorldToScreenPoint(item.transform.position);
-			bool seen = p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+			bool seen = item.GetComponent<Renderer>().enabled && p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
 			bool before;
 			if (!inView.TryGetValue(item, out before) || before != seen)
 				Report(item.gameObject, seen ? "OnBecameVisible" : "OnBecameInvisible", null);

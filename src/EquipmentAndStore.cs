@@ -5,6 +5,7 @@ using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class EquipmentAndStore : MonoBehaviour {
 	public Text IABDebugTxt;
@@ -97,7 +98,7 @@ public class EquipmentAndStore : MonoBehaviour {
 		int LAST = PlayerPrefs.GetInt("LAST_DAY", 0);
 
 
-		if(LAST != System.DateTime.Now.Day)
+		if(LAST != (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay))
 		{
 				DailyPrizePanel.SetActive(true);
 
@@ -105,7 +106,7 @@ public class EquipmentAndStore : MonoBehaviour {
 
 				DailyPrizeName.text = rand_prize_daily + " " +  LanguageManager.Instance.GetText("SILVER_COINS");
 				
-				PlayerPrefs.SetInt("LAST_DAY", System.DateTime.Now.Day);
+				PlayerPrefs.SetInt("LAST_DAY", (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay));
 		}
 		
 		
@@ -205,8 +206,8 @@ public class EquipmentAndStore : MonoBehaviour {
         form.AddField("EXP", PlayerPrefs.GetInt("EXP", 0));
         form.AddField("TOTAL_RECORDS", PlayerPrefs.GetInt("TOTAL_RECORDS", 0));
         form.AddField("LEVEL", PlayerPrefs.GetInt("LEVEL", 0));
-        form.AddField("TOTAL_FISH", PlayerPrefs.GetInt("TOTAL_FISH", 1));
-        form.AddField("TOTAL_FISH_WEIGHT", PlayerPrefs.GetFloat("TOTAL_FISH_WEIGHT", 0).ToString());
+        form.AddField("TOTAL_FISH", PlayerPrefs.GetInt("TOTAL_FISH", 0));
+        form.AddField("TOTAL_FISH_WEIGHT", PlayerPrefs.GetFloat("TOTAL_FISH_WEIGHT", 0).ToString(CultureInfo.InvariantCulture));
         form.AddField("RECORDS", PlayerPrefs.GetString("RECORDS", string.Empty));
         form.AddField("LOCATIONS", PlayerPrefs.GetString("LOCATIONS", "2"));
 

@@ -451,7 +451,7 @@ void SubLineLenght()
             // Tension rises toward the fish's pull over the maximum line strength, plus the bob
             // and the reeling surcharge, and it moves faster the deeper the fish. Fish.Deep is
             // clamped to -0.4..0 only in the rod-lift branch; a negative Deep gives a negative
-            // lerp factor, which Mathf.Lerp clamps to 0, so the tension then holds still.
+            // lerp factor, which Mathf.Lerp clamps to 0, so there the rod-lift line below moves it.
             line_current_strength = Mathf.Lerp(line_current_strength, (CurrentFishStrength / Line_strength_max) + fish_float + rolling_fish_adds, Time.deltaTime * (2f * CastFish.FishObject.GetComponent<Fish>().Deep));
             if (ViewLineStrenghtVal > 0.5f)
             {
@@ -467,7 +467,7 @@ void SubLineLenght()
         }
         if (rotrod_trigg && CastFish.FishObject != null)
         {
-            line_current_strength = Mathf.Lerp(line_current_strength, (CurrentFishStrength / Line_strength_max) + fish_float, Time.deltaTime * (10f * CastFish.FishObject.GetComponent<Fish>().Deep));
+            line_current_strength = Mathf.Lerp(line_current_strength, (CurrentFishStrength / Line_strength_max) + fish_float, Time.deltaTime * (10f * (1f + CastFish.FishObject.GetComponent<Fish>().Deep)));
         }
         if (!isRolling && !rotrod_trigg)
         {

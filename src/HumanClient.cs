@@ -137,9 +137,10 @@ public class HumanClient : MonoBehaviour {
 		}
 		BoatObject.GetComponent<ClientBoat> ().speed = speed;
 		BoatObject.transform.localEulerAngles = new Vector3 (BoatObject.transform.localEulerAngles.x, BoatRotation, BoatObject.transform.localEulerAngles.z);
-		// Seeds CurrentPosition so the distance check in PlayAnimations does not snap the angler
-		// away from the new boat.
+		// Seats the angler and seeds CurrentPosition so the distance check in PlayAnimations does
+		// not destroy the new boat or snap the angler away from it.
 		CurrentPosition =BoatObject.GetComponent<ClientBoat>().SitPoint.position;
+		transform.position = CurrentPosition;
 		Debug.Log("Create Boat");
 	}
 

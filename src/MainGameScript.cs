@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 public class MainGameScript : MonoBehaviour {
 	public Text DebugText;
 	public bool IsMobile;
@@ -315,7 +316,7 @@ public class MainGameScript : MonoBehaviour {
                 WWWForm form = new WWWForm();
                 form.AddField("QUERY", "SET_FISHRECORDS");
                 form.AddField("FISH_ID", fish_id.ToString());
-                form.AddField("FISH_WEIGHT", fish_weight.ToString());
+                form.AddField("FISH_WEIGHT", fish_weight.ToString(CultureInfo.InvariantCulture));
                 form.AddField("USER_ID", PlayerPrefs.GetInt("USER_ID", -1));
 
                 WWW download = new WWW(url, form);
@@ -888,7 +889,7 @@ public class MainGameScript : MonoBehaviour {
             }
             if (IsBranie)
             {
-                y_nav_fish = Mathf.Lerp(y_nav_fish, -(TimeToCast * 15), Time.time * (5f - TimeToCast));
+                y_nav_fish = Mathf.Lerp(y_nav_fish, -(TimeToCast * 15), Time.deltaTime * (5f - TimeToCast));
                 FloatNavigationWindowFloat.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, y_nav_fish, 0);
                 FloatNavigationWindowFloat.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, Mathf.Lerp(FloatNavigationWindowFloat.GetComponent<RectTransform>().localEulerAngles.z, TimeToCast * 15, Time.deltaTime * 10));
             }

@@ -44,11 +44,11 @@ public class MoveObjectSystem : MonoBehaviour {
 			}
 			else
 			{
-				int randomIndex = Random.Range(0, (PointsDst.Length - 1));
+				int randomIndex = Random.Range(0, PointsDst.Length);
 				
 				if (randomIndex == CurrentPointIndex)
 				{
-					CurrentPointIndex++;	
+					CurrentPointIndex = (CurrentPointIndex + 1) % PointsDst.Length;	
 				}
 				else
 				{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SocketIO;
 using UnityEngine;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 public class MultiplayerScript : MonoBehaviour {
 
@@ -69,7 +70,7 @@ public class MultiplayerScript : MonoBehaviour {
 		data["name"] = PlayerPrefs.GetString("USER_NAME");	
 		
 		Vector3 position = new Vector3(human_object.transform.position.x, human_object.transform.position.y, human_object.transform.position.z);
-		data["position"] = position.x + "," + position.y + "," + position.z;
+		data["position"] = position.x.ToString(CultureInfo.InvariantCulture) + "," + position.y.ToString(CultureInfo.InvariantCulture) + "," + position.z.ToString(CultureInfo.InvariantCulture);
 		
 		data["country"] = PlayerPrefs.GetString("COUNTRY", "PL");
 		data["humman_type"] = GetHumanTypeId.ToString();
@@ -211,7 +212,7 @@ public class MultiplayerScript : MonoBehaviour {
 		
 		Dictionary<string, string> data = new Dictionary<string, string>();
 		data["fish_id"] = fish_id.ToString();
-		data["fish_weight"] = fish_weight.ToString("F2");
+		data["fish_weight"] = fish_weight.ToString("F2", CultureInfo.InvariantCulture);
 		
 		socket.Emit("FISH_NOTIFY", new JSONObject(data));
 	}
@@ -247,7 +248,7 @@ public class MultiplayerScript : MonoBehaviour {
 	private float JsonToFloat(string target, string s)
 	{
 		string[] tempArray = Regex.Split(target, s);		
-		float value = float.Parse(tempArray[1]);		
+		float value = float.Parse(tempArray[1], CultureInfo.InvariantCulture);		
 		return value;
 	}
 	
@@ -263,7 +264,7 @@ public class MultiplayerScript : MonoBehaviour {
 	
 	    string[] tempArray = Regex.Split(target, ",");
 		
-	    position = new Vector3(float.Parse(tempArray[0]), float.Parse(tempArray[1]), float.Parse(tempArray[2]));
+	    position = new Vector3(float.Parse(tempArray[0], CultureInfo.InvariantCulture), float.Parse(tempArray[1], CultureInfo.InvariantCulture), float.Parse(tempArray[2], CultureInfo.InvariantCulture));
 				
         return position;
 	}
@@ -331,8 +332,8 @@ public class MultiplayerScript : MonoBehaviour {
 		Dictionary<string, string> data = new Dictionary<string, string>();
 				
 		Vector3 position = new Vector3(human_object.transform.position.x, human_object.transform.position.y, human_object.transform.position.z);
-		data["position"] = position.x + "," + position.y + "," + position.z;		
-		data["rotation"] = human_object.transform.localEulerAngles.y.ToString();
+		data["position"] = position.x.ToString(CultureInfo.InvariantCulture) + "," + position.y.ToString(CultureInfo.InvariantCulture) + "," + position.z.ToString(CultureInfo.InvariantCulture);		
+		data["rotation"] = human_object.transform.localEulerAngles.y.ToString(CultureInfo.InvariantCulture);
 		data["anims"] = GetHumanAnimationName();
 	
 		socket.Emit("MOVE", new JSONObject(data));	
@@ -345,13 +346,13 @@ public class MultiplayerScript : MonoBehaviour {
 		
 		Dictionary<string, string> data = new Dictionary<string, string>();
 		
-		data["rod_bowing"] = FindObjectOfType<MainGameScript>().CurrentRod.Model.GetComponent<Rod>().bowing.ToString();
-		data["rot_spline"] = human_object.x_spline_human_rot.ToString();
-		data["rot_spline_down"] = human_object.y_spline_human_rot.ToString();
+		data["rod_bowing"] = FindObjectOfType<MainGameScript>().CurrentRod.Model.GetComponent<Rod>().bowing.ToString(CultureInfo.InvariantCulture);
+		data["rot_spline"] = human_object.x_spline_human_rot.ToString(CultureInfo.InvariantCulture);
+		data["rot_spline_down"] = human_object.y_spline_human_rot.ToString(CultureInfo.InvariantCulture);
 		data["anims"] = GetHumanAnimationName();
 		Vector3 position = new Vector3(human_object.transform.position.x, human_object.transform.position.y, human_object.transform.position.z);
-		data["position"] = position.x + "," + position.y + "," + position.z;		
-		data["rotation"] = human_object.transform.localEulerAngles.y.ToString();
+		data["position"] = position.x.ToString(CultureInfo.InvariantCulture) + "," + position.y.ToString(CultureInfo.InvariantCulture) + "," + position.z.ToString(CultureInfo.InvariantCulture);		
+		data["rotation"] = human_object.transform.localEulerAngles.y.ToString(CultureInfo.InvariantCulture);
 		
 		socket.Emit("FISHING", new JSONObject(data));
 	}
@@ -363,8 +364,8 @@ public class MultiplayerScript : MonoBehaviour {
 		
 		Dictionary<string, string> data = new Dictionary<string, string>();
 		data["fish_id"] = human_object.CastFish.FishID.ToString();
-		data["fish_scale"] = human_object.CastFish.FishObject.transform.localScale.x.ToString();		
-		data["fish_position"] = human_object.CastFish.FishObject.transform.position.x + "," + human_object.CastFish.FishObject.transform.position.y + "," +human_object.CastFish.FishObject.transform.position.z;
+		data["fish_scale"] = human_object.CastFish.FishObject.transform.localScale.x.ToString(CultureInfo.InvariantCulture);		
+		data["fish_position"] = human_object.CastFish.FishObject.transform.position.x.ToString(CultureInfo.InvariantCulture) + "," + human_object.CastFish.FishObject.transform.position.y.ToString(CultureInfo.InvariantCulture) + "," +human_object.CastFish.FishObject.transform.position.z.ToString(CultureInfo.InvariantCulture);
 		data["anims"] = GetHumanAnimationName();
 		
 		socket.Emit("FISH_COUGHT", new JSONObject(data));
@@ -376,12 +377,12 @@ public class MultiplayerScript : MonoBehaviour {
 			return;
 		
 		Dictionary<string, string> data = new Dictionary<string, string>();		
-		data["rotation"] = human_object.transform.localEulerAngles.y.ToString();
+		data["rotation"] = human_object.transform.localEulerAngles.y.ToString(CultureInfo.InvariantCulture);
 		data["anims"] = GetHumanAnimationName();
 		data["boat_id"] = FindObjectOfType<Boat>().ClientBoatID.ToString();
-		data["boat_position"] = FindObjectOfType<Boat>().transform.position.x + "," + FindObjectOfType<Boat>().transform.position.y + "," +FindObjectOfType<Boat>().transform.position.z;
-		data["boat_rotation"] = FindObjectOfType<Boat>().transform.localEulerAngles.y.ToString();
-		data["boat_speed"] = FindObjectOfType<Boat>().speed.ToString();
+		data["boat_position"] = FindObjectOfType<Boat>().transform.position.x.ToString(CultureInfo.InvariantCulture) + "," + FindObjectOfType<Boat>().transform.position.y.ToString(CultureInfo.InvariantCulture) + "," +FindObjectOfType<Boat>().transform.position.z.ToString(CultureInfo.InvariantCulture);
+		data["boat_rotation"] = FindObjectOfType<Boat>().transform.localEulerAngles.y.ToString(CultureInfo.InvariantCulture);
+		data["boat_speed"] = FindObjectOfType<Boat>().speed.ToString(CultureInfo.InvariantCulture);
 		
 		socket.Emit("BOAT", new JSONObject(data));
 	}

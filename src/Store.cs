@@ -169,7 +169,7 @@ public class Store : MonoBehaviour
 
     public int GetMaxLevelExp(int level)
     {
-        return GameLevels[level].Max_Exp;
+        return GameLevels[Mathf.Min(level, GameLevels.Length - 1)].Max_Exp;
     }
 
 

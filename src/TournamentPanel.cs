@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.Networking;
+using System.Globalization;
 
 public class TournamentPanel : MonoBehaviour
 {
@@ -198,20 +199,20 @@ public class TournamentPanel : MonoBehaviour
                 {
                     case "1":
                         CongratulationText.text = LanguageManager.Instance.GetText("WON_CONGRAT_BACK_1");
-                        SilverPrize = (int)(float.Parse(item_tab[4]) * 0.7f);
-                        GoldPrize = (int)(float.Parse(item_tab[5]) * 0.7f);
+                        SilverPrize = (int)(float.Parse(item_tab[4], CultureInfo.InvariantCulture) * 0.7f);
+                        GoldPrize = (int)(float.Parse(item_tab[5], CultureInfo.InvariantCulture) * 0.7f);
                         TrophyImage.sprite = Trophies[0];
                         break;
                     case "2":
                         CongratulationText.text = LanguageManager.Instance.GetText("WON_CONGRAT_BACK_2");
-                        SilverPrize = (int)(float.Parse(item_tab[4]) * 0.2f);
-                        GoldPrize = (int)(float.Parse(item_tab[5]) * 0.2f);
+                        SilverPrize = (int)(float.Parse(item_tab[4], CultureInfo.InvariantCulture) * 0.2f);
+                        GoldPrize = (int)(float.Parse(item_tab[5], CultureInfo.InvariantCulture) * 0.2f);
                         TrophyImage.sprite = Trophies[1];
                         break;
                     case "3":
                         CongratulationText.text = LanguageManager.Instance.GetText("WON_CONGRAT_BACK_3");
-                        SilverPrize = (int)(float.Parse(item_tab[4]) * 0.1f);
-                        GoldPrize = (int)(float.Parse(item_tab[5]) * 0.1f);
+                        SilverPrize = (int)(float.Parse(item_tab[4], CultureInfo.InvariantCulture) * 0.1f);
+                        GoldPrize = (int)(float.Parse(item_tab[5], CultureInfo.InvariantCulture) * 0.1f);
                         TrophyImage.sprite = Trophies[2];
                         break;
                 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
+using System.Globalization;
 
 public class TournamentScene : MonoBehaviour {
     public Text ParticipantsNumText;
@@ -180,7 +181,7 @@ public class TournamentScene : MonoBehaviour {
                 if(!string.IsNullOrEmpty(item_tab[2]))
                 {
                     TutorialDone.PlacePlayerName[0].text = item_tab[2];
-                    TutorialDone.PlacePlayerDesc[0].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[4]), float.Parse(item_tab[3]));
+                    TutorialDone.PlacePlayerDesc[0].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[4]), float.Parse(item_tab[3], CultureInfo.InvariantCulture));
                     if(!string.IsNullOrEmpty(item_tab[14]))
                     {
                         Sprite Flag = Resources.Load<Sprite>(item_tab[14]);
@@ -195,7 +196,7 @@ public class TournamentScene : MonoBehaviour {
                 if (!string.IsNullOrEmpty(item_tab[5]))
                 {
                     TutorialDone.PlacePlayerName[1].text = item_tab[5];
-                    TutorialDone.PlacePlayerDesc[1].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[7]), float.Parse(item_tab[6]));
+                    TutorialDone.PlacePlayerDesc[1].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[7]), float.Parse(item_tab[6], CultureInfo.InvariantCulture));
                     if (!string.IsNullOrEmpty(item_tab[15]))
                     {
                         Sprite Flag = Resources.Load<Sprite>(item_tab[15]);
@@ -212,7 +213,7 @@ public class TournamentScene : MonoBehaviour {
                     TutorialDone.PlacePlayerName[2].text = item_tab[8];
                     if (!string.IsNullOrEmpty(item_tab[10]))
                     {
-                        TutorialDone.PlacePlayerDesc[2].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[10]), float.Parse(item_tab[9]));
+                        TutorialDone.PlacePlayerDesc[2].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[10]), float.Parse(item_tab[9], CultureInfo.InvariantCulture));
                     }
                    
                     if (!string.IsNullOrEmpty(item_tab[16]))
@@ -239,7 +240,7 @@ public class TournamentScene : MonoBehaviour {
                     TutorialDone.YouPlace.SetActive(true);
                     TutorialDone.PlacePlayerYou[0].text = item_tab[11];
                     TutorialDone.PlacePlayerYou[1].text = PlayerPrefs.GetString("USER_NAME", "You");
-                    TutorialDone.PlacePlayerYou[2].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[13]), float.Parse(item_tab[12]));
+                    TutorialDone.PlacePlayerYou[2].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[13]), float.Parse(item_tab[12], CultureInfo.InvariantCulture));
                 }
                 else
                 {
@@ -249,16 +250,16 @@ public class TournamentScene : MonoBehaviour {
                     switch(PlaceWiner)
                     {
                         case 1:
-                            SilverPrize = (int)(float.Parse(item_tab[0]) * 0.7f);
-                            GoldPrize = (int)(float.Parse(item_tab[1]) * 0.7f);
+                            SilverPrize = (int)(float.Parse(item_tab[0], CultureInfo.InvariantCulture) * 0.7f);
+                            GoldPrize = (int)(float.Parse(item_tab[1], CultureInfo.InvariantCulture) * 0.7f);
                             break;
                         case 2:
-                            SilverPrize = (int)(float.Parse(item_tab[0]) * 0.2f);
-                            GoldPrize = (int)(float.Parse(item_tab[1]) * 0.2f);
+                            SilverPrize = (int)(float.Parse(item_tab[0], CultureInfo.InvariantCulture) * 0.2f);
+                            GoldPrize = (int)(float.Parse(item_tab[1], CultureInfo.InvariantCulture) * 0.2f);
                             break;
                         case 3:
-                            SilverPrize = (int)(float.Parse(item_tab[0]) * 0.1f);
-                            GoldPrize = (int)(float.Parse(item_tab[1]) * 0.1f);
+                            SilverPrize = (int)(float.Parse(item_tab[0], CultureInfo.InvariantCulture) * 0.1f);
+                            GoldPrize = (int)(float.Parse(item_tab[1], CultureInfo.InvariantCulture) * 0.1f);
                             break;
                     }
                     if (SilverPrize <= 0)
@@ -320,7 +321,7 @@ public class TournamentScene : MonoBehaviour {
         form.AddField("USER_ID", PlayerPrefs.GetInt("USER_ID", -1).ToString()); // id usera
         form.AddField("TOURNAMENT_ID", TournamentID.ToString()); // TOURNAMENT ID
         form.AddField("FISH_ID", fish_id.ToString()); // FIsh ID
-        form.AddField("FISH_WEIGHT", fish_weight.ToString("F2")); // FISH WEIGHT
+        form.AddField("FISH_WEIGHT", fish_weight.ToString("F2", CultureInfo.InvariantCulture)); // FISH WEIGHT
         form.AddField("TASK_ID", Task_id);
         WWW download = new WWW(url, form);
         yield return download;
@@ -377,7 +378,7 @@ public class TournamentScene : MonoBehaviour {
         {
             Debug.Log(download.text);
             string[] item_tab = download.text.Split('*');
-            if (!string.IsNullOrEmpty(item_tab[14]))
+            if (item_tab.Length > 15 && !string.IsNullOrEmpty(item_tab[14]))
             {
                 TimeTimerToEnd = int.Parse(item_tab[14]) - int.Parse(item_tab[15]);
             }
@@ -393,9 +394,9 @@ public class TournamentScene : MonoBehaviour {
                     {
                         PlayersValueText[0].text = item_tab[4] + " kg";
                     }
-                    if(LastPositionValues[0] < float.Parse(item_tab[4]))
+                    if(LastPositionValues[0] < float.Parse(item_tab[4], CultureInfo.InvariantCulture))
                     {
-                        LastPositionValues[0] = float.Parse(item_tab[4]);
+                        LastPositionValues[0] = float.Parse(item_tab[4], CultureInfo.InvariantCulture);
                         StartCoroutine(ShowPanelColorBlink(PositionsPanel[0], NormalColorPositionPanel, UpColorPositionPanel));
                     }
                      if (!string.IsNullOrEmpty(item_tab[11]))
@@ -426,9 +427,9 @@ public class TournamentScene : MonoBehaviour {
                     {
                         PlayersValueText[1].text = item_tab[6]+ " kg";
                     }
-                    if (LastPositionValues[1] < float.Parse(item_tab[6]))
+                    if (LastPositionValues[1] < float.Parse(item_tab[6], CultureInfo.InvariantCulture))
                     {
-                        LastPositionValues[1] = float.Parse(item_tab[6]);
+                        LastPositionValues[1] = float.Parse(item_tab[6], CultureInfo.InvariantCulture);
                         StartCoroutine(ShowPanelColorBlink(PositionsPanel[1], NormalColorPositionPanel, UpColorPositionPanel));
                     }
                      if (!string.IsNullOrEmpty(item_tab[12]))
@@ -459,9 +460,9 @@ public class TournamentScene : MonoBehaviour {
                     {
                         PlayersValueText[2].text = item_tab[8]+ " kg";
                     }
-                    if (LastPositionValues[2] < float.Parse(item_tab[8]))
+                    if (LastPositionValues[2] < float.Parse(item_tab[8], CultureInfo.InvariantCulture))
                     {
-                        LastPositionValues[2] = float.Parse(item_tab[8]);
+                        LastPositionValues[2] = float.Parse(item_tab[8], CultureInfo.InvariantCulture);
                         StartCoroutine(ShowPanelColorBlink(PositionsPanel[2], NormalColorPositionPanel, UpColorPositionPanel));
                     }
                      if (!string.IsNullOrEmpty(item_tab[13]))
@@ -499,14 +500,14 @@ public class TournamentScene : MonoBehaviour {
                         {
                             YouOverPlace[2].text = item_tab[10]+ " kg";
                         }
-                        if (LastPositionValues[3] > float.Parse(item_tab[9]))
+                        if (LastPositionValues[3] > float.Parse(item_tab[9], CultureInfo.InvariantCulture))
                         {
-                            LastPositionValues[3] = float.Parse(item_tab[9]);
+                            LastPositionValues[3] = float.Parse(item_tab[9], CultureInfo.InvariantCulture);
                             StartCoroutine(ShowPanelColorBlink(PositionsPanel[3], MyNormalColorPositionPanel, UpColorPositionPanel));
                         }
-                        else if (LastPositionValues[3] < float.Parse(item_tab[9]))
+                        else if (LastPositionValues[3] < float.Parse(item_tab[9], CultureInfo.InvariantCulture))
                         {
-                            LastPositionValues[3] = float.Parse(item_tab[9]);
+                            LastPositionValues[3] = float.Parse(item_tab[9], CultureInfo.InvariantCulture);
                             StartCoroutine(ShowPanelColorBlink(PositionsPanel[3], MyNormalColorPositionPanel, DownColorPositionPanel));
                         }
                     }

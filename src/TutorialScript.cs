@@ -114,8 +114,11 @@ public class TutorialScript : MonoBehaviour {
 							ResetSlides();
 						}
 						break;
-		case 5: lessons_done= true;
-						ResetSlides();
+		case 5: if(!lessons_done)
+						{
+							lessons_done= true;
+							ResetSlides();
+						}
 						break;
 		}
 		

@@ -24,7 +24,8 @@ public class VisableObject : MonoBehaviour
         Renderer[] childRenderes = this.GetComponentsInChildren<Renderer>();
         foreach (Renderer componentInChildren in childRenderes)
         {
-            componentInChildren.enabled = isVisable;
+            if (componentInChildren.gameObject != gameObject)
+                componentInChildren.enabled = isVisable;
         }
 
     }

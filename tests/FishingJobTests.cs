@@ -232,6 +232,23 @@ public class FishingJobTests : FishingTest
 		Assert.Equal(Lang("LOST_FISH"), Text("FishCutOutText"));
 		Assert.Equal("0*2", PlayerPrefs.GetString("HOOKS"));
 		Assert.Equal("0*98", PlayerPrefs.GetString("LINES"));
+
+		// The next fish, a bream again: lifting the rod (the stick eased back while still forward)
+		// pulls the tension up to its pull.
+		Player.Seed(BreamSeed);
+		Cast(new Vector3(0, 0, 12));
+		Assert.True(Strike());
+		Player.RunSeconds(1.5f);
+		Stick(0, 1);
+		Player.Frames(30);
+		Assert.True(Angler.LineStrengthBar.size < 0.5f);
+		for (int i = 0; i < 40; i++)
+		{
+			Stick(0, 1 - i * 0.024f);
+			Player.Frame();
+		}
+		Stick(0, 0);
+		Assert.True(Angler.LineStrengthBar.size > 0.9f);
 	}
 
 	[Fact]
@@ -449,7 +466,7 @@ public class FishingJobTests : FishingTest
 		Stick(0, 1);
 		Player.Frames(3);
 		Stick(0, 0);
-		Player.RunSeconds(1.5f);
+		System.Console.WriteLine($"DBG0 {Angler.line_current_strength} {Angler.LineStrengthBar.size}"); for (int k = 0; k < 45; k++) { Player.Frame(); if (k > 25) System.Console.WriteLine($"DBGk {k} {Angler.line_current_strength} {Angler.LineStrengthBar.size} {Angler.isCathFish} {Angler.IsCast}"); }
 		Game.RollingButton(true);
 		Player.RunSeconds(1);
 		Assert.False(rig.IsVisable);
@@ -469,6 +486,16 @@ public class FishingJobTests : FishingTest
 		Player.RunSeconds(3);
 		Assert.True(Vector3.Distance(duck.position, new Vector3(10, 0, 20)) > 4);
 		Assert.True(Until(() => duck.GetComponent<AudioSource>().isPlaying, 20));
+		// One moving at random over a round of one point keeps swimming to it.
+		GameObject swan = new GameObject("Swan");
+		swan.AddComponent<AudioSource>().clip = new AudioClip("call", 0.5f);
+		MoveObjectSystem swim = swan.AddComponent<MoveObjectSystem>();
+		swim.RandomMove = true;
+		swim.PointsDst = new[] { GameObject.Find("DuckPoint1").transform };
+		Assert.True(Until(() => swan.GetComponent<AudioSource>().isPlaying, 20));
+		Player.RunSeconds(1);
+		Assert.DoesNotContain(Logs, l => l.Contains("Exception"));
+		Assert.True(Vector3.Distance(swan.transform.position, swim.PointsDst[0].position) < 3);
 		float low = 1, high = 0;
 		for (int i = 0; i < 30; i++)
 		{

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
@@ -74,6 +75,8 @@ public class FishingOnlineTests : FishingTest
 	[Fact]
 	public void Job40_OtherAnglersAreShownMirroredAndRemovedWhenTheyLeave()
 	{
+		// A device that writes decimal commas still sends and reads the dots that go over the wire.
+		CultureInfo.CurrentCulture = new CultureInfo("pl-PL");
 		Online("Anna");
 		PlayerPrefs.SetString("HUMAN", "MARIETTA");
 		PlayerPrefs.SetString("OTHERS", "0*-1;1*1");
@@ -112,11 +115,13 @@ public class FishingOnlineTests : FishingTest
 			peer.Emit("FISH_COUGHT", ("fish_id", "6"), ("fish_scale", "0.2"), ("fish_position", "6,0,8"), ("anims", "getfish"));
 			Assert.True(Until(() => bob.CoughtFish != null, 10));
 			Assert.Equal("Fish_6(Clone)", bob.CoughtFish.name);
-			// The boat appears where it was launched, near the angler; the next report seats him in it.
-			peer.Emit("BOAT", ("rotation", "0"), ("anims", "BoatSwim"), ("boat_id", "3"), ("boat_speed", "1.5"), ("boat_position", "6,0,6"), ("boat_rotation", "0"));
+			// The boat appears where it was launched, even far from the angler, and seats him.
+			peer.Emit("BOAT", ("rotation", "0"), ("anims", "BoatSwim"), ("boat_id", "3"), ("boat_speed", "1.5"), ("boat_position", "6,0,16"), ("boat_rotation", "0"));
 			Assert.True(Until(() => bob.BoatObject != null, 10));
 			Assert.Equal("ClientRowBoat(Clone)", bob.BoatObject.name);
-			peer.Emit("BOAT", ("rotation", "0"), ("anims", "BoatSwim"), ("boat_id", "3"), ("boat_speed", "1.5"), ("boat_position", "6,0,7"), ("boat_rotation", "0"));
+			Player.Frames(2);
+			Assert.NotNull(bob.BoatObject);
+			peer.Emit("BOAT", ("rotation", "0"), ("anims", "BoatSwim"), ("boat_id", "3"), ("boat_speed", "1.5"), ("boat_position", "6,0,17"), ("boat_rotation", "0"));
 			Assert.True(Until(() => bob.transform.position == bob.BoatObject.GetComponent<ClientBoat>().SitPoint.position, 10));
 			Assert.True(bob.BoatObject.GetComponent<ClientBoat>().Anims.GetCurrentAnimatorStateInfo(0).IsName("Swim"));
 
@@ -125,6 +130,7 @@ public class FishingOnlineTests : FishingTest
 			var moved = peer.Receive("MOVE", m => m["position"] != "0,1,-2");
 			Stick(0, 0);
 			Assert.Equal("Walking", moved["anims"]);
+			Assert.Equal(3, moved["position"].Split(',').Length);
 		}
 		Assert.True(Until(() => The<HumanClient>() == null && The<ClientBoat>() == null, 10));
 	}
@@ -188,6 +194,8 @@ public class FishingOnlineTests : FishingTest
 	{
 		string server = StartServer("--tournament-seconds 12");
 		Program.RegisterScenes(server);
+		// A device that writes decimal commas; the server reads and writes dots.
+		CultureInfo.CurrentCulture = new CultureInfo("pl-PL");
 		PlayerPrefs.SetString("LINES", "0*100;3*300");
 		OpenMenu();
 		Until(() => PlayerPrefs.GetInt("USER_ID", -1) > 0, 10);
@@ -222,7 +230,7 @@ public class FishingOnlineTests : FishingTest
 		float weight = Angler.CastFish.fish_weight;
 		Click("KeepButton");
 		Assert.True(Until(() => Text("Place1Name") == name, 10));
-		Assert.Equal(weight.ToString("F2") + " kg", Text("Place1Value"));
+		Assert.Equal(weight.ToString("F2", CultureInfo.InvariantCulture) + " kg", Text("Place1Value"));
 		Assert.Equal(tournament.MyColorList, Get<UnityEngine.UI.Text>("Place1Name").color);
 		Assert.Equal(weight, tournament.LastBestFishWeight);
 

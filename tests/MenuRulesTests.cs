@@ -22,6 +22,12 @@ public class MenuRulesTests : GameTest
 		Assert.Equal((2, 0, 0), (PlayerPrefs.GetInt("LEVEL"), PlayerPrefs.GetInt("EXP"), PlayerPrefs.GetInt("SHARE_FB")));
 		Assert.Contains(Logs, l => l.Contains("Current Level 2"));
 		Assert.Equal(201, store.GetScore());
+		// Past the last level (9 of 10) the checks go on with its threshold.
+		PlayerPrefs.SetInt("LEVEL", 9);
+		PlayerPrefs.SetInt("EXP", 2600);
+		Assert.True(store.CheckLevelDone());
+		Assert.False(store.CheckLevelDone());
+		Assert.Equal(10, PlayerPrefs.GetInt("LEVEL"));
 	}
 
 	[Fact]
