@@ -466,7 +466,7 @@ public class FishingJobTests : FishingTest
 		Stick(0, 1);
 		Player.Frames(3);
 		Stick(0, 0);
-		System.Console.WriteLine($"DBG0 {Angler.line_current_strength} {Angler.LineStrengthBar.size}"); for (int k = 0; k < 45; k++) { Player.Frame(); if (k > 25) System.Console.WriteLine($"DBGk {k} {Angler.line_current_strength} {Angler.LineStrengthBar.size} {Angler.isCathFish} {Angler.IsCast}"); }
+		Player.RunSeconds(1.5f);
 		Game.RollingButton(true);
 		Player.RunSeconds(1);
 		Assert.False(rig.IsVisable);
