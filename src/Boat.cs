@@ -71,7 +71,7 @@ public class Boat : MonoBehaviour {
             }
 
 
-        			Transform anter_rotation_change = GameObject.Find("ViewCameraPoint").transform;
+        			Transform viewCameraPoint = GameObject.Find("ViewCameraPoint").transform;
 
             if (FindObjectOfType<Human>().IsSwiming)
 			{
@@ -86,7 +86,7 @@ public class Boat : MonoBehaviour {
 						speed = Mathf.Lerp(speed, 2, Time.deltaTime);
 					}
 
-                    anter_rotation_change.localEulerAngles = new Vector3(anter_rotation_change.localEulerAngles.x, 180.0f, anter_rotation_change.localEulerAngles.z);
+                    viewCameraPoint.localEulerAngles = new Vector3(viewCameraPoint.localEulerAngles.x, 180.0f, viewCameraPoint.localEulerAngles.z);
 
 					Anims.Play("Swim");
 
@@ -105,7 +105,7 @@ public class Boat : MonoBehaviour {
 						speed = Mathf.Lerp(speed, (speed_max * joystic_cord.y), Time.deltaTime);
 					}
 
-                    anter_rotation_change.localPosition = new Vector3(anter_rotation_change.localPosition.x, anter_rotation_change.localPosition.y, -5.0f);
+                    viewCameraPoint.localPosition = new Vector3(viewCameraPoint.localPosition.x, viewCameraPoint.localPosition.y, -5.0f);
 
 					Anims.Play("Swim");
 
@@ -158,11 +158,11 @@ public class Boat : MonoBehaviour {
                 // position for the motor boat.
                 if (BoatType == Boat_type.Wiosla)
 				{
-					 anter_rotation_change.localEulerAngles = new Vector3(anter_rotation_change.localEulerAngles.x, 0.0f, anter_rotation_change.localEulerAngles.z);
+					 viewCameraPoint.localEulerAngles = new Vector3(viewCameraPoint.localEulerAngles.x, 0.0f, viewCameraPoint.localEulerAngles.z);
 				}
 				if(BoatType == Boat_type.Silnik)
 				{
-					anter_rotation_change.localPosition = new Vector3(anter_rotation_change.localPosition.x, anter_rotation_change.localPosition.y, 0.5f);
+					viewCameraPoint.localPosition = new Vector3(viewCameraPoint.localPosition.x, viewCameraPoint.localPosition.y, 0.5f);
 
                     if (GameObject.Find("EngineSplash").particleSystem.isPlaying)
                     {

@@ -16,9 +16,7 @@ public class ClientRod : MonoBehaviour {
     /// reached.
     /// </summary>
     public void HideShow(bool val){
-        GameObject baseo;
-        baseo = this.gameObject;
-        Renderer[] rends = baseo.GetComponentsInChildren<Renderer>();
+        Renderer[] rends = gameObject.GetComponentsInChildren<Renderer>();
         foreach (var rend in rends)
         {
             rend.enabled = val;
@@ -30,11 +28,11 @@ public class ClientRod : MonoBehaviour {
         // Clamping the field keeps the bend in one direction, at most 150. Every bone gets Z =
         // bowing * bowing_factor, Y reset to 0 and X kept; -100 with factor 0.2 gives -20.
         bowing = Mathf.Clamp(bowing,-150,0);
-        float xr = 0;
+        float yr = 0;
         float zr = bowing * bowing_factor;
         for (int i = 0; i < Bones.Length; i++)
         {
-            Bones[i].localEulerAngles = new Vector3(Bones[i].localEulerAngles.x, xr,zr);
+            Bones[i].localEulerAngles = new Vector3(Bones[i].localEulerAngles.x, yr,zr);
         }
     }
 }

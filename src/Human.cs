@@ -169,10 +169,9 @@ public class Human : MonoBehaviour
         {
 
             var destpos = new Vector3(GameObject.Find("DestPointTrow").transform.position.x, 0f, GameObject.Find("DestPointTrow").transform.position.z);
-            var human = new Vector3(transform.position.x, 0f, transform.position.z);
-            var relativePos = destpos - human;
-            var rotation = Quaternion.LookRotation(relativePos);
-            transform.rotation = rotation;
+            var humanpos = new Vector3(transform.position.x, 0f, transform.position.z);
+            var relativePos = destpos - humanpos;
+            transform.rotation = Quaternion.LookRotation(relativePos);
             // A target beyond the current rod's range cancels the cast. The animation below still
             // plays for this frame.
             if (TrowDistance > FindObjectOfType<MainGameScript>().CurrentRod.RangeTrow)
@@ -226,8 +225,7 @@ public class Human : MonoBehaviour
     string[] GetPlayerItems(string type)
     {
         string si_prefs = PlayerPrefs.GetString(type, "0*-1");
-        string[] si = si_prefs.Split(new string[] { ";" }, StringSplitOptions.None);
-        return si;
+        return si_prefs.Split(new string[] { ";" }, StringSplitOptions.None);
     }
 
     public void SetCloth()
@@ -237,21 +235,21 @@ public class Human : MonoBehaviour
         for (int i = 0; i < si.Length; i++)
         {
             string[] id_count = si[i].Split(new string[] { "*" }, StringSplitOptions.None);
-            for (int k = 0; k < store_finder.GetComponent<Store>().GameOthers.Length; k++)
+            for (int k = 0; k < store_finder.GameOthers.Length; k++)
             {
                 // For clothing, the count field holds "1" to mark the item that is worn. Only the
                 // first match is applied.
-                if (store_finder.GetComponent<Store>().GameOthers[k].Id == int.Parse(id_count[0]) && store_finder.GetComponent<Store>().GameOthers[k].type == "CLOTH" && id_count[1] == "1")
+                if (store_finder.GameOthers[k].Id == int.Parse(id_count[0]) && store_finder.GameOthers[k].type == "CLOTH" && id_count[1] == "1")
                 {
                     if (PlayerPrefs.GetString("HUMAN") == "ALEX")
                     {
-                        GameObject.Find("objdefault").renderer.material = store_finder.GetComponent<Store>().GameOthers[k].cloth_material_male;
+                        GameObject.Find("objdefault").renderer.material = store_finder.GameOthers[k].cloth_material_male;
                     }
                     if (PlayerPrefs.GetString("HUMAN") == "MARIETTA")
                     {
-                        GameObject.Find("objdefault").renderer.material = store_finder.GetComponent<Store>().GameOthers[k].cloth_material_female;
+                        GameObject.Find("objdefault").renderer.material = store_finder.GameOthers[k].cloth_material_female;
                     }
-                    cloth_id = store_finder.GetComponent<Store>().GameOthers[k].Id;
+                    cloth_id = store_finder.GameOthers[k].Id;
                     return;
                 }
             }
@@ -436,7 +434,7 @@ void SubLineLenght()
         {
             if (CastFish.FishObject != null)
             {
-                CastFish.FishObject.GetComponent<Fish>().Deep = Mathf.Lerp(CastFish.FishObject.GetComponent<Fish>().Deep, 0f + CurrentFishStrength * 0.3f, Time.deltaTime * 2f);
+                CastFish.FishObject.GetComponent<Fish>().Deep = Mathf.Lerp(CastFish.FishObject.GetComponent<Fish>().Deep, CurrentFishStrength * 0.3f, Time.deltaTime * 2f);
             }
         }
         rotrod_x_temp = rotrod_x;
@@ -471,7 +469,7 @@ void SubLineLenght()
         }
         if (!isRolling && !rotrod_trigg)
         {
-            line_current_strength = Mathf.Lerp(line_current_strength, 0.0f + fish_float, Time.deltaTime * 5f);
+            line_current_strength = Mathf.Lerp(line_current_strength, fish_float, Time.deltaTime * 5f);
             
             
         }
@@ -524,7 +522,7 @@ void SubLineLenght()
             IsBrake = false;
         }
         // The rod bends in proportion to tension times rod pitch. When neither reeling nor
-        // lifting, line 467 eases it back toward straight in the same frame.
+        // lifting, the block below eases it back toward straight in the same frame.
         FindObjectOfType<MainGameScript>().CurrentRod.Model.GetComponent<Rod>().bowing = Mathf.Lerp(FindObjectOfType<MainGameScript>().CurrentRod.Model.GetComponent<Rod>().bowing, -(line_current_strength * rotrod_x), Time.deltaTime * 10f);
         if (!isRolling && !rotrod_trigg)
         {
@@ -948,7 +946,7 @@ void SubLineLenght()
                 LurePointerControl();
 				if(Joystic.activeSelf)
 				{
-					Joystic_cordinates =(Vector2) (VCtrlsManager.Stick["Joystick"].GetVector()* 4f);
+					Joystic_cordinates = VCtrlsManager.Stick["Joystick"].GetVector() * 4f;
 				}
                
                 if (!isTrowed)
@@ -961,7 +959,6 @@ void SubLineLenght()
                         {
                             Vector3 forward = new Vector3(0, 0, Joystic_cordinates.y);
                             forward = transform.TransformDirection(forward);
-                            forward *= 1F;
                             GetComponent<CharacterController>().Move(forward * Time.deltaTime);
                             Anims.Play("Walking");
                             IsWalking = true;

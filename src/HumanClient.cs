@@ -53,14 +53,14 @@ public class HumanClient : MonoBehaviour {
 	private void SetCloth()
 	{
 		Store someStore = (Store) FindObjectOfType(typeof(Store));
-		/// get objects of clothes from store	
-		for (int i = 0; i < someStore.GetComponent<Store>().GameOthers.Length; i++) {
-			if (someStore.GetComponent<Store>().GameOthers[i].Id == cloth_id) {
+		// get objects of clothes from store
+		for (int i = 0; i < someStore.GameOthers.Length; i++) {
+			if (someStore.GameOthers[i].Id == cloth_id) {
 					if (client_human_type == 0) {
-							ClothObj.material =someStore.GetComponent<Store>().GameOthers[i].cloth_material_male;
+							ClothObj.material =someStore.GameOthers[i].cloth_material_male;
 					}
 					if (client_human_type == 1) {
-							ClothObj.material = someStore.GetComponent<Store>().GameOthers[i].cloth_material_female;
+							ClothObj.material = someStore.GameOthers[i].cloth_material_female;
 					}
 			}
 		}
@@ -73,9 +73,9 @@ public class HumanClient : MonoBehaviour {
 	{
 		Store someStore = (Store) FindObjectOfType(typeof(Store));
 		
-		for (int i = 0; i < someStore.GetComponent<Store>().GameRods.Length; i++) {
-			if (someStore.GetComponent<Store>().GameRods[i].Id == rod_id) {
-				RodObj.material =someStore.GetComponent<Store>().GameRods[i].RodMaterial;
+		for (int i = 0; i < someStore.GameRods.Length; i++) {
+			if (someStore.GameRods[i].Id == rod_id) {
+				RodObj.material =someStore.GameRods[i].RodMaterial;
 			}
 		}
 		
@@ -206,7 +206,7 @@ public class HumanClient : MonoBehaviour {
 		
 		if(CoughtFish!=null)
 		{
-				CoughtFish.transform.position = Vector3.Lerp(CoughtFish.transform.position,LeftHandPoint.transform.position,Time.deltaTime*5);
+				CoughtFish.transform.position = Vector3.Lerp(CoughtFish.transform.position,LeftHandPoint.position,Time.deltaTime*5);
 		}
 		
 		// The fish lives only while the "getfish" animation plays.

@@ -22,8 +22,7 @@ public class Rod : MonoBehaviour {
 	}
 	
 	public void HideShow(bool val) {
-        GameObject obj = this.gameObject;
-        Renderer[] allChildren = obj.GetComponentsInChildren<Renderer>();
+        Renderer[] allChildren = gameObject.GetComponentsInChildren<Renderer>();
         foreach (Renderer child in allChildren)
         {
             child.enabled = val;
@@ -35,7 +34,7 @@ public class Rod : MonoBehaviour {
         // Bowing is held within -150..0. The bend is bowing * bowing_factor, so -100 with factor
         // 0.2 turns each bone -20 degrees on z.
         bowing = Mathf.Clamp(bowing, -150f, 0f);
-        float x = 0;
+        float y = 0;
         float z = bowing * bowing_factor;
         // z was computed before this reset, so the straightened rod shows one frame later.
         if(bowing != 0.0f && FindObjectOfType<Human>().isTrowed == false)
@@ -45,7 +44,7 @@ public class Rod : MonoBehaviour {
         for (int i = 0; i < Bones.Length; i++)
         {
             // Y is always set to 0, and x keeps each bone's current angle.
-            Bones[i].localEulerAngles = new Vector3(Bones[i].localEulerAngles.x, x, z);
+            Bones[i].localEulerAngles = new Vector3(Bones[i].localEulerAngles.x, y, z);
         }
     }
 }
