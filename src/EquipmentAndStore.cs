@@ -319,14 +319,14 @@ public class EquipmentAndStore : MonoBehaviour {
 		StartCoroutine (ChangePlayerName (new_name));
 	}
 
-	IEnumerator ChangePlayerName(string name)
+	IEnumerator ChangePlayerName(string new_name)
 	{
 
 		// Create a form object for sending high score data to the server
 		WWWForm form = new WWWForm();
 		form.AddField( "QUERY", "CHANGE_NAME" );
 		form.AddField( "USER_ID", PlayerPrefs.GetInt("USER_ID", -1) );
-		form.AddField("NAME",name);
+		form.AddField("NAME",new_name);
 
 		// Create a download object
 		WWW download = new WWW ( url, form );
@@ -352,7 +352,7 @@ public class EquipmentAndStore : MonoBehaviour {
 
 					if(FindObjectOfType<Analitics>() != null)
 					{
-						FindObjectOfType<Analitics>().LogSelectOption("Change Name", "Change Name Option", "Player change name to: " + name);
+						FindObjectOfType<Analitics>().LogSelectOption("Change Name", "Change Name Option", "Player change name to: " + new_name);
 
 					}
 				}else{
@@ -429,7 +429,7 @@ public class EquipmentAndStore : MonoBehaviour {
                         CurrentModelFishView.GetComponent<Fish>().enabled = false;
 
 						// change scal to min/max
-						float fish_scale = (float.Parse(fish_detail[1]))*0.08f;
+						float fish_scale = float.Parse(fish_detail[1])*0.08f;
 						if(fish_scale < 0.15f)fish_scale = 0.15f;
 						if(fish_scale > 0.35f) fish_scale = 0.35f;
 
@@ -597,7 +597,7 @@ public class EquipmentAndStore : MonoBehaviour {
 		for (int i = 0; i < items.Length; i++)
 		{
 			string[] item_info = items[i].Split(";"[0]);
-			string[] item_info_details = item_info[0].Split("*"[0]);;
+			string[] item_info_details = item_info[0].Split("*"[0]);
             
 			if(int.Parse(item_info_details[0]) == id)
 			{
@@ -619,7 +619,7 @@ public class EquipmentAndStore : MonoBehaviour {
                                 EquipViewItemPanel.GetComponent<EquipItemView>().ItemImage.rectTransform.sizeDelta = new Vector2(300, 300);
                             } 
 
-							EquipViewItemPanel.GetComponent<EquipItemView>().Description.text = StoreScript.GetComponent<Store>().GameOthers[j].description.ToString();
+							EquipViewItemPanel.GetComponent<EquipItemView>().Description.text = StoreScript.GetComponent<Store>().GameOthers[j].description;
 							EquipViewItemPanel.GetComponent<EquipItemView>().NameItem.text =  LanguageManager.Instance.GetText(StoreScript.GetComponent<Store>().GameOthers[j].LanguageKey);
 
                             if (int.Parse(item_info_details[1]) == 0) EquipViewItemPanel.GetComponent<EquipItemView>().UseBtn.SetActive(true); else EquipViewItemPanel.GetComponent<EquipItemView>().UseBtn.SetActive(false);
@@ -798,16 +798,12 @@ public class EquipmentAndStore : MonoBehaviour {
 	string[] GetPlayerItems(string type)
 	{
 		string items = PlayerPrefs.GetString(type, "0*-1");
-        string[] items_splitted = items.Split(";"[0]);
-
-		return items_splitted;
+        return items.Split(";"[0]);
 	}
     string[] GetPlayerOtherItems(string type)
     {
         string items = PlayerPrefs.GetString(type, "0*1");
-        string[] items_splitted = items.Split(";"[0]);
-
-        return items_splitted;
+        return items.Split(";"[0]);
     }
 
 	void ShowEquipOthers()
@@ -851,11 +847,11 @@ public class EquipmentAndStore : MonoBehaviour {
                             Icon = StoreScript.GetComponent<Store>().GameOthers[j].Icon;
                         }
 					
-						int quantity = int.Parse(item_info[1]);
+						int is_used = int.Parse(item_info[1]);
 						
-						if(quantity == 1) BtnType = UseOtherItemBtn;
-                        if (quantity == 0) BtnType = OtherItemBtn;
-						if(quantity == -1) BtnType = OtherItemBtn;
+						if(is_used == 1) BtnType = UseOtherItemBtn;
+                        if (is_used == 0) BtnType = OtherItemBtn;
+						if(is_used == -1) BtnType = OtherItemBtn;
 					}
 				}
 				
@@ -1324,7 +1320,7 @@ public class EquipmentAndStore : MonoBehaviour {
 		
 		Sprite Icon 	= null;
 		int Quantity 	= 0;
-		float diameter 	= 0;
+		float size 	= 0;
 		
 		TruncateListItems(TargetPanel);
 		
@@ -1345,7 +1341,7 @@ public class EquipmentAndStore : MonoBehaviour {
 					{
 						Icon 		= StoreScript.GetComponent<Store>().GameHooks[j].Icon;
 						Quantity 	= int.Parse(item_info[1]);
-						diameter = StoreScript.GetComponent<Store>().GameHooks[j].size;
+						size = StoreScript.GetComponent<Store>().GameHooks[j].size;
 					}
 				}
 				
@@ -1375,8 +1371,8 @@ public class EquipmentAndStore : MonoBehaviour {
 				ItemButton1.GetComponent<Button>().onClick.AddListener(() => {ViewEquipItem("HOOKS", temp_id); });
 				
 				ItemButton1.GetComponent<chooseItemBtn>().Icon.sprite = Icon;
-				ItemButton1.GetComponent<chooseItemBtn>().TextSize.text = diameter.ToString();
-				ItemButton1.GetComponent<chooseItemBtn>().Icon.rectTransform.localScale = new Vector3(0.3f+diameter,0.3f+diameter,0.3f+diameter);
+				ItemButton1.GetComponent<chooseItemBtn>().TextSize.text = size.ToString();
+				ItemButton1.GetComponent<chooseItemBtn>().Icon.rectTransform.localScale = new Vector3(0.3f+size,0.3f+size,0.3f+size);
 				if(Quantity >0) ItemButton1.GetComponent<chooseItemBtn>().TextCount.text = Quantity.ToString(); else ItemButton1.GetComponent<chooseItemBtn>().TextCount.text = string.Empty;
 				
 
@@ -1452,7 +1448,7 @@ public class EquipmentAndStore : MonoBehaviour {
 			{
 				if(StoreScript.GetComponent<Store>().GameOthers[i].Id == id)
 				{
-                    BUY_PANEL_SCRIPT.Description.text = StoreScript.GetComponent<Store>().GameOthers[i].description.ToString(); 
+                    BUY_PANEL_SCRIPT.Description.text = StoreScript.GetComponent<Store>().GameOthers[i].description; 
                    
 
                     if (StoreScript.GetComponent<Store>().GameOthers[i].type == "CLOTH")
