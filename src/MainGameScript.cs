@@ -169,35 +169,35 @@ public class MainGameScript : MonoBehaviour {
     {
 
         string TitleTxt = LanguageManager.Instance.GetText("SHARE_FISH") + "\n" + FishName.text + " " + FishWeight.text;
-        string Image = Application.loadedLevel == 1 ? @"Gf3dIcon.png" : @"Gf3dIcon.png";
+        string Image = @"Gf3dIcon.png";
 
         switch (CastFish_id)
         {
-            case 0: Image = Application.loadedLevel == 1 ? @"Okon.jpg" : @"Okon.jpg"; break;
-            case 1: Image = Application.loadedLevel == 1 ? @"Ploc.jpg" : @"Ploc.jpg"; break;
-            case 2: Image = Application.loadedLevel == 1 ? @"Karas.jpg" : @"Karas.jpg"; break;
-            case 3: Image = Application.loadedLevel == 1 ? @"Ukleja.jpg" : @"Ukleja.jpg"; break;
-            case 4: Image = Application.loadedLevel == 1 ? @"Karp.jpg" : @"Karp.jpg"; break;
-            case 5: Image = Application.loadedLevel == 1 ? @"Szczupak.jpg" : @"Szczupak.jpg"; break;
-            case 6: Image = Application.loadedLevel == 1 ? @"Leszcz.jpg" : @"Leszcz.jpg"; break;
-            case 7: Image = Application.loadedLevel == 1 ? @"Klen.jpg" : @"Klen.jpg"; break;
-            case 8: Image = Application.loadedLevel == 1 ? @"Brzana.jpg" : @"Brzana.jpg"; break;
-            case 9: Image = Application.loadedLevel == 1 ? @"Sandacz.jpg" : @"Sandacz.jpg"; break;
-            case 10: Image = Application.loadedLevel == 1 ? @"Amur.jpg" : @"Amur.jpg"; break;
-            case 11: Image = Application.loadedLevel == 1 ? @"Sum.jpg" : @"Sum.jpg"; break;
-            case 12: Image = Application.loadedLevel == 1 ? @"Sumik.jpg" : @"Sumik.jpg"; break;
-            case 13: Image = Application.loadedLevel == 1 ? @"Jazgarz.jpg" : @"Jazgarz.jpg"; break;
-            case 14: Image = Application.loadedLevel == 1 ? @"Wegorz.jpg" : @"Wegorz.jpg"; break;
-            case 15: Image = Application.loadedLevel == 1 ? @"Jaz.jpg" : @"Jaz.jpg"; break;
-            case 16: Image = Application.loadedLevel == 1 ? @"Lin.jpg" : @"Lin.jpg"; break;
-            case 17: Image = Application.loadedLevel == 1 ? @"Tolpyga.jpg": @"Tolpyga.jpg";break;
-            case 18: Image = Application.loadedLevel == 1 ? @"Pstrag.jpg" :  @"Pstrag.jpg"; break;
-            case 19: Image = Application.loadedLevel == 1 ? @"Mietus.jpg" :  @"Mietus.jpg"; break;
-            case 20: Image = Application.loadedLevel == 1 ? @"Losos.jpg" :  @"Losos.jpg"; break;
-            case 21: Image = Application.loadedLevel == 1 ? @"Lipien.jpg" :  @"Lipien.jpg"; break;
-            case 22: Image = Application.loadedLevel == 1 ? @"Jesiotr.jpg" :  @"Jesiotr.jpg"; break;
-            case 23: Image = Application.loadedLevel == 1 ? @"Bolen.jpg" :  @"Bolen.jpg"; break;
-            case 24: Image = Application.loadedLevel == 1 ? @"Pirania.jpg" :  @"Pirania.jpg"; break;
+            case 0: Image = @"Okon.jpg"; break;
+            case 1: Image = @"Ploc.jpg"; break;
+            case 2: Image = @"Karas.jpg"; break;
+            case 3: Image = @"Ukleja.jpg"; break;
+            case 4: Image = @"Karp.jpg"; break;
+            case 5: Image = @"Szczupak.jpg"; break;
+            case 6: Image = @"Leszcz.jpg"; break;
+            case 7: Image = @"Klen.jpg"; break;
+            case 8: Image = @"Brzana.jpg"; break;
+            case 9: Image = @"Sandacz.jpg"; break;
+            case 10: Image = @"Amur.jpg"; break;
+            case 11: Image = @"Sum.jpg"; break;
+            case 12: Image = @"Sumik.jpg"; break;
+            case 13: Image = @"Jazgarz.jpg"; break;
+            case 14: Image = @"Wegorz.jpg"; break;
+            case 15: Image = @"Jaz.jpg"; break;
+            case 16: Image = @"Lin.jpg"; break;
+            case 17: Image = @"Tolpyga.jpg";break;
+            case 18: Image = @"Pstrag.jpg"; break;
+            case 19: Image = @"Mietus.jpg"; break;
+            case 20: Image = @"Losos.jpg"; break;
+            case 21: Image = @"Lipien.jpg"; break;
+            case 22: Image = @"Jesiotr.jpg"; break;
+            case 23: Image = @"Bolen.jpg"; break;
+            case 24: Image = @"Pirania.jpg"; break;
         }
         if (FB.IsLoggedIn)
         {
@@ -355,7 +355,7 @@ public class MainGameScript : MonoBehaviour {
     {
         string records = PlayerPrefs.GetString("RECORDS", string.Empty);
 
-        string emptyRecord = fish_id.ToString() + "*" + fish_weight.ToString();
+        string new_record = fish_id.ToString() + "*" + fish_weight.ToString();
         // próba wysłania do serwera
         StartCoroutine(CheckSetGlobalFishRecord(fish_id, fish_weight));
         
@@ -381,14 +381,14 @@ public class MainGameScript : MonoBehaviour {
         // pierwszy wpis jeżeli pusto
         if(records == string.Empty)
         {
-            PlayerPrefs.SetString("RECORDS", emptyRecord);
+            PlayerPrefs.SetString("RECORDS", new_record);
             return;
         }
 
         // sprawdza czy dana ryba juz nie ma jakis zapisanych rekordou
         if (!CheckIsFishRecord(fish_id))
         {
-            records = records + ';' + emptyRecord;
+            records = records + ';' + new_record;
             PlayerPrefs.SetString("RECORDS", records);
             return;
         }
@@ -401,9 +401,7 @@ public class MainGameScript : MonoBehaviour {
             if(int.Parse(data2[0]) == fish_id && float.Parse(data2[1]) < fish_weight)
             {
                 data1[i] = fish_id.ToString() + "*" + fish_weight.ToString();
-                string records2 = string.Join(";", data1);
-
-                PlayerPrefs.SetString("RECORDS", records2);
+                PlayerPrefs.SetString("RECORDS", string.Join(";", data1));
                 return;
             }
         }
@@ -615,7 +613,7 @@ public class MainGameScript : MonoBehaviour {
 			Humans[0].SetActive(false);
 		}
 		if(Humans[1].activeSelf){
-			Humans[1].SetActive(false);;
+			Humans[1].SetActive(false);
 		}
         string player_perf = PlayerPrefs.GetString("HUMAN", "ALEX");
         if (player_perf == "ALEX")
@@ -642,7 +640,7 @@ public class MainGameScript : MonoBehaviour {
     {
         string Items = PlayerPrefs.GetString(Item_type,"0*-1");
         string[] data1 = Items.Split(';');
-        int NewInt = 0;
+        int count = 0;
         for (int i = 0; i < data1.Length; i++)
         {
             // dziele na pojedyncze wartości
@@ -650,12 +648,12 @@ public class MainGameScript : MonoBehaviour {
             int id = int.Parse(data2[0]);
             if (id > -1)
             {
-                NewInt++;
+                count++;
             }
         }
 
 
-        return NewInt - 1;
+        return count - 1;
     }
     public void GetPlayerOthers()
     {
@@ -996,11 +994,11 @@ public class MainGameScript : MonoBehaviour {
         PlayerPrefs.SetFloat("TOTAL_FISH_WEIGHT", FishWaga);
         int TotalFish = PlayerPrefs.GetInt("TOTAL_FISH", 0) + 1;
         PlayerPrefs.SetInt("TOTAL_FISH",TotalFish);
-        int FishPice = PlayerPrefs.GetInt("SILVER_COINS", 0) + FindObjectOfType<Human>().CastFish.coins;
-        PlayerPrefs.SetInt("SILVER_COINS", FishPice);
-        int exp_add = PlayerPrefs.GetInt("EXP", 0) + FindObjectOfType<Human>().CastFish.exp;
+        int new_cash = PlayerPrefs.GetInt("SILVER_COINS", 0) + FindObjectOfType<Human>().CastFish.coins;
+        PlayerPrefs.SetInt("SILVER_COINS", new_cash);
+        int new_exp = PlayerPrefs.GetInt("EXP", 0) + FindObjectOfType<Human>().CastFish.exp;
 
-        PlayerPrefs.SetInt("EXP", exp_add);
+        PlayerPrefs.SetInt("EXP", new_exp);
 
         //  dodaje rekordy
         AddFishRecords(FindObjectOfType<Human>().CastFish.FishID, FindObjectOfType<Human>().CastFish.fish_weight);
@@ -1056,8 +1054,8 @@ public class MainGameScript : MonoBehaviour {
       
 	}
 	public void ReleaseFish(){
-        int exp_add = PlayerPrefs.GetInt("EXP", 0) + FindObjectOfType<Human>().CastFish.exp;
-        PlayerPrefs.SetInt("EXP",exp_add);
+        int new_exp = PlayerPrefs.GetInt("EXP", 0) + FindObjectOfType<Human>().CastFish.exp;
+        PlayerPrefs.SetInt("EXP",new_exp);
 		RefreshFooter();
 		RestoreFish();
         if (FindObjectOfType<Analitics>() != null)
@@ -1127,7 +1125,7 @@ public class MainGameScript : MonoBehaviour {
 		if(IsBranie){
 			FindObjectOfType<Human>().isCathFish = true; 
 			FindObjectOfType<Human>().IsCast = true;
-			GameObject Line_notePoint = GameObject.Find("LinePointEnd");
+			GameObject line_end_point = GameObject.Find("LinePointEnd");
 			FindObjectOfType<Human>().CastFish.FishID = CastFish_id;
 			FindObjectOfType<Human>().CastFish.fish_name_en = FindObjectOfType<Store>().GetFishData(CastFish_id).name_en;
             FindObjectOfType<Human>().CastFish.language_key = FindObjectOfType<Store>().GetFishData(CastFish_id).LanguageKey;
@@ -1138,11 +1136,11 @@ public class MainGameScript : MonoBehaviour {
 			Vector2 scales = FindObjectOfType<Store>().GetFishData(CastFish_id).Scales;
 			FindObjectOfType<Human>().CastFish.FishID = CastFish_id;
 			FindObjectOfType<Human>().CastFish.fish_weight = UnityEngine.Random.Range(weight_random.x,weight_random.y);
-			FindObjectOfType<Human>().CastFish.FishObject = (GameObject)Instantiate(FindObjectOfType<Store>().GetFishData(CastFish_id).Model,Line_notePoint.transform.position,Line_notePoint.transform.rotation);
+			FindObjectOfType<Human>().CastFish.FishObject = (GameObject)Instantiate(FindObjectOfType<Store>().GetFishData(CastFish_id).Model,line_end_point.transform.position,line_end_point.transform.rotation);
 			FindObjectOfType<Human>().CastFish.exp = 1 + (int)(FindObjectOfType<Human>().CastFish.fish_weight * 2) + (int)(FindObjectOfType<Human>().CastFish.fish_weight * 2 * FindObjectOfType<Store>().GetFishData(CastFish_id).exp_factor);
 			if(FindObjectOfType<Human>().CastFish.fish_weight > 0.5f){
 				FindObjectOfType<Human>().CastFish.coins = 1 + (int)FindObjectOfType<Human>().CastFish.fish_weight * 2;
-				FindObjectOfType<Human>().CastFish.coins = FindObjectOfType<Human>().CastFish.coins +  (int)((float)FindObjectOfType<Human>().CastFish.coins * FindObjectOfType<Store>().GetFishData(CastFish_id).coins_factor);
+				FindObjectOfType<Human>().CastFish.coins = FindObjectOfType<Human>().CastFish.coins +  (int)(FindObjectOfType<Human>().CastFish.coins * FindObjectOfType<Store>().GetFishData(CastFish_id).coins_factor);
 			}
 			float fish_scale = FindObjectOfType<Human>().CastFish.fish_weight * 0.09f;
 			if(fish_scale < scales.x){
@@ -1193,7 +1191,7 @@ public class MainGameScript : MonoBehaviour {
 			if(PlayerCurrentLure.type == LuresBalts.Type.spinn_type){
 
 				SpinNavigationWindowFish.GetComponent<Image>().color = Color.red;
-				FishTakeText.fontSize = 0 + (int)Mathf.PingPong(Time.time*50,40);
+				FishTakeText.fontSize = (int)Mathf.PingPong(Time.time*50,40);
 				if(!FishTakeText.enabled){
 					FishTakeText.enabled = true;
 				}

@@ -176,8 +176,7 @@ public class Store : MonoBehaviour
     public int GetScore()
     {
         float fish_weight = PlayerPrefs.GetFloat("TOTAL_FISH_WEIGHT", 0);
-        int score = (int)Mathf.Round(fish_weight + PlayerPrefs.GetInt("TOTAL_FISH", 1)) + PlayerPrefs.GetInt("LEVEL", 0) * 100 + PlayerPrefs.GetInt("TOTAL_RECORDS", 0) * 300;
-        return score;
+        return (int)Mathf.Round(fish_weight + PlayerPrefs.GetInt("TOTAL_FISH", 1)) + PlayerPrefs.GetInt("LEVEL", 0) * 100 + PlayerPrefs.GetInt("TOTAL_RECORDS", 0) * 300;
     }
 
     public void DlaCwaniaczkow()
