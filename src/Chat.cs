@@ -67,7 +67,7 @@ public class Chat : MonoBehaviour
     {
         GameObject obj = (GameObject)Instantiate(NotificationItem, Vector3.zero, Quaternion.identity);
         obj.transform.SetParent(NotyfiChatPanel.transform);
-        obj.GetComponent<RectTransform>().sizeDelta = new Vector2(NotificationItem.GetComponent<RectTransform>().sizeDelta.x, (NotificationItem.GetComponent<RectTransform>().sizeDelta.y));
+        obj.GetComponent<RectTransform>().sizeDelta = NotificationItem.GetComponent<RectTransform>().sizeDelta;
         obj.GetComponent<RectTransform>().localScale = Vector3.one;
         obj.GetComponent<Text>().text = messge;
 

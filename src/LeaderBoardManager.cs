@@ -111,7 +111,7 @@ public class LeaderBoardManager : MonoBehaviour {
 											FishRecordsList[slot_id].Flag.sprite = PlayerFlag;
 											// Highlights records whose name equals the locally
 											// saved USER_NAME.
-											if(record_data[2] == PlayerPrefs.GetString("USER_NAME").ToString())
+											if(record_data[2] == PlayerPrefs.GetString("USER_NAME"))
 											{
 													FishRecordsList[slot_id].player_name.color = Color.green;
 											}
@@ -124,43 +124,43 @@ public class LeaderBoardManager : MonoBehaviour {
 		{
 				foreach(LeaderPlayersList PlayerData in playerList)
 				{
-						GameObject LeaderItem = (GameObject)Instantiate(LeaderItemPosition,Vector3.zero,Quaternion.identity);
-						LeaderItem.transform.SetParent(LeaderBoardContainer.transform);
-						LeaderItem.GetComponent<LeaderItem>().Rank.text = PlayerData.Rank;
-						LeaderItem.GetComponent<LeaderItem>().Name.text = PlayerData.Name;
-						LeaderItem.GetComponent<LeaderItem>().Points.text = PlayerData.Points;
+						GameObject itemObject = (GameObject)Instantiate(LeaderItemPosition,Vector3.zero,Quaternion.identity);
+						itemObject.transform.SetParent(LeaderBoardContainer.transform);
+						itemObject.GetComponent<LeaderItem>().Rank.text = PlayerData.Rank;
+						itemObject.GetComponent<LeaderItem>().Name.text = PlayerData.Name;
+						itemObject.GetComponent<LeaderItem>().Points.text = PlayerData.Points;
 						Debug.Log(PlayerData.index);
 						// Rows are stacked 80 units apart with a 3 unit top offset: index 2 sits
 						// at y = -163.
-						LeaderItem.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,-(PlayerData.index*80 +3) );
-						LeaderItem.GetComponent<RectTransform>().localScale = Vector3.one;
+						itemObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,-(PlayerData.index*80 +3) );
+						itemObject.GetComponent<RectTransform>().localScale = Vector3.one;
 						if(PlayerData.Rank=="1")
 						{
-								LeaderItem.GetComponent<LeaderItem>().Award.enabled = true;
-							LeaderItem.GetComponent<LeaderItem>().Award.sprite = Awards[0];
+								itemObject.GetComponent<LeaderItem>().Award.enabled = true;
+							itemObject.GetComponent<LeaderItem>().Award.sprite = Awards[0];
 						}
 						if(PlayerData.Rank=="2")
 						{
-								LeaderItem.GetComponent<LeaderItem>().Award.enabled = true;
-								LeaderItem.GetComponent<LeaderItem>().Award.sprite = Awards[1];
+								itemObject.GetComponent<LeaderItem>().Award.enabled = true;
+								itemObject.GetComponent<LeaderItem>().Award.sprite = Awards[1];
 						}
 						if(PlayerData.Rank=="3")
 						{
-								LeaderItem.GetComponent<LeaderItem>().Award.enabled = true;
-								LeaderItem.GetComponent<LeaderItem>().Award.sprite = Awards[2];
+								itemObject.GetComponent<LeaderItem>().Award.enabled = true;
+								itemObject.GetComponent<LeaderItem>().Award.sprite = Awards[2];
 						}
 						if(PlayerData.PlayerID == PlayerPrefs.GetInt("USER_ID",-1).ToString())
 						{
-								LeaderItem.GetComponent<LeaderItem>().Name.color = Color.green;	
+								itemObject.GetComponent<LeaderItem>().Name.color = Color.green;	
 						}
 						Sprite flag = Resources.Load<Sprite>(PlayerData.CountryCode);
 						if(flag!=null)
 						{
-								LeaderItem.GetComponent<LeaderItem>().Flag.sprite = flag;
+								itemObject.GetComponent<LeaderItem>().Flag.sprite = flag;
 						}
 						else
 						{
-								LeaderItem.GetComponent<LeaderItem>().Flag.enabled  = false;
+								itemObject.GetComponent<LeaderItem>().Flag.enabled  = false;
 						}
 				}
 				// Container height of 83 per row leaves space to scroll every row; 10 players give

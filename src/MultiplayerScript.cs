@@ -25,7 +25,7 @@ public class MultiplayerScript : MonoBehaviour {
 	private float TempSpline2 = 0; 
 	string TempAnim = string.Empty;
 	
-	private float isFishTime = 0f;
+	private float fishSendTime = 0f;
 	
 	void Start()
 	{
@@ -69,12 +69,12 @@ public class MultiplayerScript : MonoBehaviour {
 		Dictionary<string, string> data = new Dictionary<string,string>();
 		data["name"] = PlayerPrefs.GetString("USER_NAME");	
 		
-		Vector3 position = new Vector3(human_object.transform.position.x, human_object.transform.position.y, human_object.transform.position.z);
+		Vector3 position = human_object.transform.position;
 		data["position"] = position.x.ToString(CultureInfo.InvariantCulture) + "," + position.y.ToString(CultureInfo.InvariantCulture) + "," + position.z.ToString(CultureInfo.InvariantCulture);
 		
 		data["country"] = PlayerPrefs.GetString("COUNTRY", "PL");
 		data["humman_type"] = GetHumanTypeId.ToString();
-		data["cloth_id"] = FindObjectOfType<Human>().cloth_id.ToString();
+		data["cloth_id"] = human_object.cloth_id.ToString();
 		data["room"] = room_name;
 		
 		socket.Emit("USER_CONNECT", new JSONObject(data));
@@ -91,7 +91,7 @@ public class MultiplayerScript : MonoBehaviour {
 		if (human_type < 0 || human_type >= playerGameObj.Length)
 			return;
 		
-		GameObject human = (GameObject) Instantiate(playerGameObj[human_type].gameObject, playerGameObj[human_type].transform.position, Quaternion.identity);
+		GameObject human = (GameObject) Instantiate(playerGameObj[human_type], playerGameObj[human_type].transform.position, Quaternion.identity);
 	
 		if (human == null)
 			return;
@@ -248,8 +248,7 @@ public class MultiplayerScript : MonoBehaviour {
 	private float JsonToFloat(string target, string s)
 	{
 		string[] tempArray = Regex.Split(target, s);		
-		float value = float.Parse(tempArray[1], CultureInfo.InvariantCulture);		
-		return value;
+		return float.Parse(tempArray[1], CultureInfo.InvariantCulture);
 	}
 	
 	private string JsonToString(string target, string s)
@@ -260,13 +259,9 @@ public class MultiplayerScript : MonoBehaviour {
 	
 	private Vector3 JsonToVecter3(string target)
 	{
-		Vector3 position;
-	
 	    string[] tempArray = Regex.Split(target, ",");
 		
-	    position = new Vector3(float.Parse(tempArray[0], CultureInfo.InvariantCulture), float.Parse(tempArray[1], CultureInfo.InvariantCulture), float.Parse(tempArray[2], CultureInfo.InvariantCulture));
-				
-        return position;
+	    return new Vector3(float.Parse(tempArray[0], CultureInfo.InvariantCulture), float.Parse(tempArray[1], CultureInfo.InvariantCulture), float.Parse(tempArray[2], CultureInfo.InvariantCulture));
 	}
 
 	private GameObject FindHumanClient(SocketIOEvent obj)
@@ -331,7 +326,7 @@ public class MultiplayerScript : MonoBehaviour {
 		
 		Dictionary<string, string> data = new Dictionary<string, string>();
 				
-		Vector3 position = new Vector3(human_object.transform.position.x, human_object.transform.position.y, human_object.transform.position.z);
+		Vector3 position = human_object.transform.position;
 		data["position"] = position.x.ToString(CultureInfo.InvariantCulture) + "," + position.y.ToString(CultureInfo.InvariantCulture) + "," + position.z.ToString(CultureInfo.InvariantCulture);		
 		data["rotation"] = human_object.transform.localEulerAngles.y.ToString(CultureInfo.InvariantCulture);
 		data["anims"] = GetHumanAnimationName();
@@ -350,7 +345,7 @@ public class MultiplayerScript : MonoBehaviour {
 		data["rot_spline"] = human_object.x_spline_human_rot.ToString(CultureInfo.InvariantCulture);
 		data["rot_spline_down"] = human_object.y_spline_human_rot.ToString(CultureInfo.InvariantCulture);
 		data["anims"] = GetHumanAnimationName();
-		Vector3 position = new Vector3(human_object.transform.position.x, human_object.transform.position.y, human_object.transform.position.z);
+		Vector3 position = human_object.transform.position;
 		data["position"] = position.x.ToString(CultureInfo.InvariantCulture) + "," + position.y.ToString(CultureInfo.InvariantCulture) + "," + position.z.ToString(CultureInfo.InvariantCulture);		
 		data["rotation"] = human_object.transform.localEulerAngles.y.ToString(CultureInfo.InvariantCulture);
 		
@@ -459,15 +454,15 @@ public class MultiplayerScript : MonoBehaviour {
 			}
 			
 			//after getting the fish keep sending it for 3 seconds so the clients update their anims
-			if (human_object.isGetFish && isFishTime < 3f)
+			if (human_object.isGetFish && fishSendTime < 3f)
 			{
-				isFishTime += Time.deltaTime;
+				fishSendTime += Time.deltaTime;
 				OnCommandFishCought();
 			}
 			
-			if (!human_object.isGetFish && isFishTime > 0f)
+			if (!human_object.isGetFish && fishSendTime > 0f)
 			{
-				isFishTime = 0f;
+				fishSendTime = 0f;
 			}
 			
 			

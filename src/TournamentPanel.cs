@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using System.Globalization;
 
 public class TournamentPanel : MonoBehaviour
@@ -35,9 +33,6 @@ public class TournamentPanel : MonoBehaviour
     //mutiplayer Off/On
     public Slider MultiplayerSlider;
     public Text MultiplayerSliderText;
-    private static Dictionary<string, int> ds;
-    private static Dictionary<string, int> dt;
-    private static Dictionary<string, int> du;
 
     void Start()
     {

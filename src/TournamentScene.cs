@@ -54,7 +54,7 @@ public class TournamentScene : MonoBehaviour {
 
     public AudioSource BellSound;
 
-    System.Collections.IEnumerator ShowPanelColorBlink(Image PanelImage, Color SrcColor, Color DestColor)
+    IEnumerator ShowPanelColorBlink(Image PanelImage, Color SrcColor, Color DestColor)
     {
         PanelImage.color = DestColor;
         yield return new WaitForSeconds(0.5f);
@@ -160,7 +160,7 @@ public class TournamentScene : MonoBehaviour {
         BellSound.Play();
 
         ShowDonePanel.SetActive(true);
-        TournamentDonePanel TutorialDone = GameObject.FindObjectOfType<TournamentDonePanel>();
+        TournamentDonePanel donePanel = GameObject.FindObjectOfType<TournamentDonePanel>();
         WWWForm form = new WWWForm();
         form.AddField("QUERY", "GET_CURRENT_TOURNAMENT_DONE");
         form.AddField("USER_ID", PlayerPrefs.GetInt("USER_ID",-1).ToString()); // id usera
@@ -180,40 +180,40 @@ public class TournamentScene : MonoBehaviour {
                 //place 1
                 if(!string.IsNullOrEmpty(item_tab[2]))
                 {
-                    TutorialDone.PlacePlayerName[0].text = item_tab[2];
-                    TutorialDone.PlacePlayerDesc[0].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[4]), float.Parse(item_tab[3], CultureInfo.InvariantCulture));
+                    donePanel.PlacePlayerName[0].text = item_tab[2];
+                    donePanel.PlacePlayerDesc[0].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[4]), float.Parse(item_tab[3], CultureInfo.InvariantCulture));
                     if(!string.IsNullOrEmpty(item_tab[14]))
                     {
                         Sprite Flag = Resources.Load<Sprite>(item_tab[14]);
                         if (Flag != null)
                         {
-                            TutorialDone.FlagsImage[0].enabled = true;
-                            TutorialDone.FlagsImage[0].sprite = Flag;
+                            donePanel.FlagsImage[0].enabled = true;
+                            donePanel.FlagsImage[0].sprite = Flag;
                         }
                     }
                 }
                 //place 2
                 if (!string.IsNullOrEmpty(item_tab[5]))
                 {
-                    TutorialDone.PlacePlayerName[1].text = item_tab[5];
-                    TutorialDone.PlacePlayerDesc[1].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[7]), float.Parse(item_tab[6], CultureInfo.InvariantCulture));
+                    donePanel.PlacePlayerName[1].text = item_tab[5];
+                    donePanel.PlacePlayerDesc[1].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[7]), float.Parse(item_tab[6], CultureInfo.InvariantCulture));
                     if (!string.IsNullOrEmpty(item_tab[15]))
                     {
                         Sprite Flag = Resources.Load<Sprite>(item_tab[15]);
                         if (Flag != null)
                         {
-                            TutorialDone.FlagsImage[1].enabled = true;
-                            TutorialDone.FlagsImage[1].sprite = Flag;
+                            donePanel.FlagsImage[1].enabled = true;
+                            donePanel.FlagsImage[1].sprite = Flag;
                         }
                     }
                 }
                 //place 3
                 if (!string.IsNullOrEmpty(item_tab[8]))
                 {
-                    TutorialDone.PlacePlayerName[2].text = item_tab[8];
+                    donePanel.PlacePlayerName[2].text = item_tab[8];
                     if (!string.IsNullOrEmpty(item_tab[10]))
                     {
-                        TutorialDone.PlacePlayerDesc[2].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[10]), float.Parse(item_tab[9], CultureInfo.InvariantCulture));
+                        donePanel.PlacePlayerDesc[2].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[10]), float.Parse(item_tab[9], CultureInfo.InvariantCulture));
                     }
                    
                     if (!string.IsNullOrEmpty(item_tab[16]))
@@ -221,8 +221,8 @@ public class TournamentScene : MonoBehaviour {
                         Sprite Flag = Resources.Load<Sprite>(item_tab[16]);
                         if (Flag != null)
                         {
-                            TutorialDone.FlagsImage[2].enabled = true;
-                            TutorialDone.FlagsImage[2].sprite = Flag;
+                            donePanel.FlagsImage[2].enabled = true;
+                            donePanel.FlagsImage[2].sprite = Flag;
                         }
                     }
                 }
@@ -237,14 +237,14 @@ public class TournamentScene : MonoBehaviour {
                 }
                 if (MyPlace > 3 || MyPlace == 0)
                 {
-                    TutorialDone.YouPlace.SetActive(true);
-                    TutorialDone.PlacePlayerYou[0].text = item_tab[11];
-                    TutorialDone.PlacePlayerYou[1].text = PlayerPrefs.GetString("USER_NAME", "You");
-                    TutorialDone.PlacePlayerYou[2].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[13]), float.Parse(item_tab[12], CultureInfo.InvariantCulture));
+                    donePanel.YouPlace.SetActive(true);
+                    donePanel.PlacePlayerYou[0].text = item_tab[11];
+                    donePanel.PlacePlayerYou[1].text = PlayerPrefs.GetString("USER_NAME", "You");
+                    donePanel.PlacePlayerYou[2].text = GenerateTaskDescTournamentDone(int.Parse(item_tab[13]), float.Parse(item_tab[12], CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    TutorialDone.YouPlace.SetActive(false);
+                    donePanel.YouPlace.SetActive(false);
                     isWiner = true;
                     PlaceWiner = MyPlace;
                     switch(PlaceWiner)
@@ -314,7 +314,7 @@ public class TournamentScene : MonoBehaviour {
         
     }
 
-    IEnumerator SendTournamentFishData(int fish_id,float fish_weight,string Task_id)
+    IEnumerator SendTournamentFishData(int fish_id,float fish_weight,string task_id_text)
     {
         WWWForm form = new WWWForm();
         form.AddField("QUERY", "SET_CURRENT_TOURNAMENT_FISH");
@@ -322,7 +322,7 @@ public class TournamentScene : MonoBehaviour {
         form.AddField("TOURNAMENT_ID", TournamentID.ToString()); // TOURNAMENT ID
         form.AddField("FISH_ID", fish_id.ToString()); // FIsh ID
         form.AddField("FISH_WEIGHT", fish_weight.ToString("F2", CultureInfo.InvariantCulture)); // FISH WEIGHT
-        form.AddField("TASK_ID", Task_id);
+        form.AddField("TASK_ID", task_id_text);
         WWW download = new WWW(url, form);
         yield return download;
         if (!string.IsNullOrEmpty(download.error))

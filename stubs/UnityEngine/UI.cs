@@ -59,7 +59,6 @@ namespace UnityEngine.EventSystems
 }
 
 namespace UnityEngine.SocialPlatforms { internal static class Placeholder { } }
-namespace UnityEngine.Networking { internal static class Placeholder { } }
 
 namespace UnityEngine.UI
 {
