@@ -34,8 +34,7 @@ public class EquipItemView : MonoBehaviour {
 
                 gameObject.SetActive(false);
 
-                var eqs = FindObjectOfType<EquipmentAndStore>();
-                eqs.ShowEquipmentItem(Item_type);
+                FindObjectOfType<EquipmentAndStore>().ShowEquipmentItem(Item_type);
                 return;
             }
         }
@@ -58,8 +57,7 @@ public class EquipItemView : MonoBehaviour {
                     if(isUsed == 1)
                     {
                         res[1] = "0";
-                        var res_fin = string.Join("*", res);
-                        items_res[i] = res_fin;
+                        items_res[i] = string.Join("*", res);
                     }
                 }
             }
@@ -83,8 +81,7 @@ public class EquipItemView : MonoBehaviour {
                 {
                     if (FindObjectOfType<Store>().GameOthers[j].Id == int.Parse(res[0]))      // Se trovo un oggetto con lo stesso id in tutti gli Others
                     {
-                        string o_type = FindObjectOfType<Store>().GameOthers[j].type;
-                        return o_type;      // Prendo quel tipo e lo restituisco
+                        return FindObjectOfType<Store>().GameOthers[j].type;      // Prendo quel tipo e lo restituisco
                     }
                 }
             }
@@ -125,8 +122,7 @@ public class EquipItemView : MonoBehaviour {
 
                             gameObject.SetActive(false);
 
-                            var eqs = FindObjectOfType<EquipmentAndStore>();
-                            eqs.ShowEquipmentItem(Item_type);
+                            FindObjectOfType<EquipmentAndStore>().ShowEquipmentItem(Item_type);
                             return;
                         }
                         else if (o_type == "CLOTH")   // Equip Cloth

@@ -9,7 +9,7 @@ public class MoveObjectSystem : MonoBehaviour {
 	
 	private int CurrentPointIndex = 0;
 	
-	private Vector3 DstDirection;
+	private Vector3 DstPosition;
 
 	// Use this for initialization
 	void Start () {
@@ -19,16 +19,14 @@ public class MoveObjectSystem : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		DstDirection = new Vector3(PointsDst[CurrentPointIndex].position.x, PointsDst[CurrentPointIndex].position.y, PointsDst[CurrentPointIndex].position.z);
+		DstPosition = PointsDst[CurrentPointIndex].position;
 		
-		Vector3 pointPosition = PointsDst[CurrentPointIndex].position;
-		
-		Quaternion rotation = Quaternion.LookRotation(PointsDst[CurrentPointIndex].position - transform.position, Vector3.up);
+		Quaternion rotation = Quaternion.LookRotation(DstPosition - transform.position, Vector3.up);
 		transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * RotateSpeed);
 		
 		transform.Translate(Vector3.forward * (Time.deltaTime * Speed));
 		
-		if (Vector3.Distance(DstDirection, transform.position) < 0.5f)
+		if (Vector3.Distance(DstPosition, transform.position) < 0.5f)
 		{	
 			if (!RandomMove)
 			{

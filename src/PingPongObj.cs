@@ -13,7 +13,7 @@ public class PingPongObj : MonoBehaviour {
         if (renderer.isVisible)
         {
             // While visible, the height bounces between 0 and 1 once per second.
-            transform.position = new Vector3(transform.position.x, 0 + Mathf.PingPong(Time.time * 2, 1), transform.position.z);
+            transform.position = new Vector3(transform.position.x, Mathf.PingPong(Time.time * 2, 1), transform.position.z);
         }
 	}
 }

@@ -22,10 +22,10 @@ public class VisableObject : MonoBehaviour
     void HideObject(bool isVisable)
     {
         Renderer[] childRenderes = this.GetComponentsInChildren<Renderer>();
-        foreach (Renderer componentInChildren in childRenderes)
+        foreach (Renderer childRenderer in childRenderes)
         {
-            if (componentInChildren.gameObject != gameObject)
-                componentInChildren.enabled = isVisable;
+            if (childRenderer.gameObject != gameObject)
+                childRenderer.enabled = isVisable;
         }
 
     }
