@@ -96,9 +96,9 @@ public class EquipmentAndStore : MonoBehaviour {
 	void CheckAndShowDailyPrize()
 	{
 		int LAST = PlayerPrefs.GetInt("LAST_DAY", 0);
+		int TODAY = (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay);
 
-
-		if(LAST != (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay))
+		if(LAST != TODAY)
 		{
 				DailyPrizePanel.SetActive(true);
 
@@ -106,7 +106,7 @@ public class EquipmentAndStore : MonoBehaviour {
 
 				DailyPrizeName.text = rand_prize_daily + " " +  LanguageManager.Instance.GetText("SILVER_COINS");
 				
-				PlayerPrefs.SetInt("LAST_DAY", (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay));
+				PlayerPrefs.SetInt("LAST_DAY", TODAY);
 		}
 		
 		
